@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.Purchasing;
+
+public class FadeToDestroy : MonoBehaviour 
+{
+	// Use this for initialization
+	void Start () 
+	{
+	
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Only caches its Text component.
+/// </summary>
+public class pntCost : MonoBehaviour {
+
+    Text costTxt;
+	// Use this for initialization
+	void Start () {
+        costTxt = GetComponent<Text>();
+    }
+	
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+/// <summary>
+/// Only caches its Text component.
+/// </summary>
+public class tgtLvl : MonoBehaviour {
+
+
+    Text lvlText;
+    // Use this for initialization
+    void Start()
+    {
+
+        lvlText = GetComponent<Text>();
+    }
+}
