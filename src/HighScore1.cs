@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Purchasing;
 using UnityEngine.SocialPlatforms;
 
 public class HighScore1 : MonoBehaviour {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using RealTimeScript;
+using static RealTimeScript;
 using UnityEngine.UI;
 
 //Controls all events that pertain to pausing the game.

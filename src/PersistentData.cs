@@ -6,11 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi.SavedGame;
-using UnityEngine.Networking;
 using System.Text;
-using UnityEngine.SocialPlatforms.GameCenter;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms.Impl;
 
 [Serializable]
 public class ScoreData
