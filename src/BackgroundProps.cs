@@ -34,6 +34,18 @@ public class BackgroundProps : MonoBehaviour
 
     private IEnumerator SpawnObjects()
     {
-        yield return 0;
+        GameObject[][] props = new GameObject[][]
+        {
+            new GameObject[] { area1Prop1, area1Prop2, area1Prop3, area1Prop4, area1Prop5, area1Prop6 },
+            new GameObject[] { area2Prop1, area2Prop2, area2Prop3, area2Prop4, area2Prop5, area2Prop6 },
+            new GameObject[] { area3Prop1, area3Prop2, area3Prop3, area3Prop4, area3Prop5, area3Prop6 }
+        };
+
+        // A random prop of the current area, then the next one after 3 to 8 seconds.
+        int prop = Random.Range(0, 6);
+        Instantiate(props[ArcherController.currentArea][prop], transform.position, Quaternion.identity);
+
+        yield return new WaitForSeconds(Random.Range(3f, 8f));
+        StartCoroutine("SpawnObjects");
     }
 }
