@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
-using UnityEngine.SocialPlatforms.GameCenter;
-using UnityEngine.SocialPlatforms.Impl;
 using UnityEngine.UI;
 
 public class GameCenterController : MonoBehaviour 
@@ -30,16 +28,18 @@ public class GameCenterController : MonoBehaviour
 
     void Login()
     {
-        // The callback only logs the result. Nothing else here reads it.
+        // The callback logs the result and boots the data: from the cloud when signed in, else from the local file.
         Social.localUser.Authenticate((bool success) => {
             if (success)
             {
                 Debug.Log("Login Successful");
+                GooglePlayServicesSystems.OpenSavedGame("SavedGame");
                 return;
             }
             else
             {
                 Debug.Log("Login Failed");
+                PersistentData.instance.LoadGameData(PersistentData.instance.difficulty);
                 return;
             }
                 
@@ -49,18 +49,23 @@ public class GameCenterController : MonoBehaviour
 
     public static void ReportToGameCenter(long score)
     {
-
+        PersistentData.instance.ReportScoreToGooglePlay(score);
     }
 
     public static void ReportProgress(string achievement, double progress)
     {
+        Social.ReportProgress(achievement, progress, (bool success) => {
+            Debug.Log(success ? "Progress reported." : "Progress not reported.");
+        });
     }
 
     public void ShowLeaderboards()
     {
+        Social.ShowLeaderboardUI();
     }
 
     public void ShowAchievements()
     {
+        Social.ShowAchievementsUI();
     }
 }
