@@ -1,0 +1,109 @@
+using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using UnityEngine;
+
+// The engine and the game keep static state: one test at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example does, in a save folder of the test's own, and plays it with
+/// the example's commands.
+/// </summary>
+static class Play
+{
+    public static string Folder;
+
+    public static string SaveFile { get { return Path.Combine(Folder, "ArcherDash2GameData.dat"); } }
+
+    /// <summary>A fresh engine and save folder; a save, if given, is the file an earlier session left.</summary>
+    public static void Boot(Action<ScoreData> save = null)
+    {
+        Folder = Path.Combine(Path.GetTempPath(), "archer-dash-tests", Guid.NewGuid().ToString("N"));
+        Scenes.Start(Folder);
+        if (save != null)
+        {
+            ScoreData data = Defaults();
+            save(data);
+            Write(data);
+        }
+        Run(1f);
+    }
+
+    /// <summary>The same save folder on a fresh engine, as when the game starts again.</summary>
+    public static void Reboot()
+    {
+        Scenes.Start(Folder);
+        Run(1f);
+    }
+
+    /// <summary>A save as a finished tutorial leaves it.</summary>
+    public static ScoreData Defaults()
+    {
+        var data = new ScoreData { character = "RobinHood", diaCount = 10, musicVolume = .3f, audioVolume = 1, sens = 1, palette = "Default" };
+        data.unlockedCharacters[0] = true;
+        return data;
+    }
+
+    public static void Write(ScoreData data)
+    {
+        using (var file = new FileStream(SaveFile, FileMode.Create)) new BinaryFormatter().Serialize(file, data);
+    }
+
+    public static ScoreData Saved()
+    {
+        using (var file = new FileStream(SaveFile, FileMode.Open, FileAccess.Read)) return (ScoreData)new BinaryFormatter().Deserialize(file);
+    }
+
+    public static string Do(string command) { return Program.Run(command.Split(' ')); }
+
+    public static void Run(float seconds) { EngineHost.Run(seconds); }
+
+    public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+    public static string Screen { get { return Program.Screen(); } }
+
+    /// <summary>What the game writes to the console while the action runs.</summary>
+    public static string Log(Action action)
+    {
+        TextWriter console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        return log.ToString();
+    }
+
+    /// <summary>From the menu into a game, past its first second.</summary>
+    public static void StartGame()
+    {
+        Do("click UIManager PlayGame");
+        Run(1.5f);
+    }
+
+    public static ArcherController Archer { get { return ArcherController.instance; } }
+
+    public static float Points { get { return Get<Score>("Score").points; } }
+
+    /// <summary>Drags from the aiming circle by dx, dy pixels and lets go.</summary>
+    public static void Shoot(float dx, float dy)
+    {
+        Do("touch 576 864");
+        Do("move " + (576 - dx) + " " + (864 - dy));
+        Do("lift");
+    }
+
+    /// <summary>Presses the jump button for the given seconds.</summary>
+    public static void Jump(float seconds)
+    {
+        Do("click Player JumpButtonDown true");
+        Run(seconds);
+        Do("click Player JumpButtonDown false");
+    }
+}
