@@ -59,6 +59,13 @@ static class Play
 
     public static void Run(float seconds) { EngineHost.Run(seconds); }
 
+    /// <summary>Runs frames until the condition holds, for at most the given seconds.</summary>
+    public static void Until(Func<bool> condition, float seconds = 30f)
+    {
+        for (int frame = 0; frame < seconds * 60 && !condition(); frame++) EngineHost.Frame();
+        Xunit.Assert.True(condition(), "not reached in " + seconds + " s");
+    }
+
     public static T Get<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
     public static string Screen { get { return Program.Screen(); } }
@@ -85,6 +92,29 @@ static class Play
     {
         Do("click UIManager PlayGame");
         Run(1.5f);
+    }
+
+    /// <summary>A game from a save with the tutorial done, past its first second.</summary>
+    public static void Game(Action<ScoreData> save = null)
+    {
+        Boot(data => { if (save != null) save(data); });
+        StartGame();
+    }
+
+    /// <summary>Puts a copy of one of the spawner's prefabs at x, y, as the spawner does.</summary>
+    public static GameObject Spawn(Func<CreateEnemy, GameObject> prefab, float x, float y)
+    {
+        return UnityEngine.Object.Instantiate(prefab(Get<CreateEnemy>("Obstacle")), new Vector3(x, y, 0f), Quaternion.identity);
+    }
+
+    /// <summary>The drag in pixels that launches an arrow from the archer to hit x, y with horizontal speed vx.</summary>
+    public static void ShootAt(float x, float y, float vx)
+    {
+        Vector3 from = Archer.transform.position;
+        float t = (x - from.x) / vx;
+        float vy = (y - from.y + 9.81f * t * t / 2f) / t;
+        float pixels = 400f / 3f / Archer.sens;
+        Shoot(vx / 6f * pixels, vy / 18f * pixels);
     }
 
     public static ArcherController Archer { get { return ArcherController.instance; } }
