@@ -114,3 +114,135 @@ public class GameTests
         Assert.True(Play.Get<Slider>("Time").value >= 5f);
     }
 }
+
+/// <summary>Jobs 17 to 21: what comes at the archer and what it shoots.</summary>
+public class ObstacleTests
+{
+    static PauseGame Pause { get { return Play.Get<PauseGame>("UIManager"); } }
+
+    [Fact]
+    public void ObstaclesSpawnByScoreScrollHurtAndGoAtTheEdge()
+    {
+        Play.Game(save => save.difficulty = 4);
+        Play.Until(() => GameObject.Find("Mine(Clone)") != null, 3f);
+        GameObject mine = GameObject.Find("Mine(Clone)");
+        float x = mine.transform.position.x;
+        Play.Run(0.2f);
+        Assert.True(mine.transform.position.x < x);
+        Play.Until(() => Play.Archer.health < 3, 5f);
+        Play.Until(() => mine == null, 5f);
+        Play.Until(() => GameObject.Find("FloatingLaser(Clone)") != null, 10f);
+
+        Assert.True(Play.Points > 1500);
+    }
+
+    [Fact]
+    public void TargetsGiveGrowingBonusesDiamondsAndABouncingDiamond()
+    {
+        Play.Game();
+        // Two boxes where an arrow launched at (12, 9) passes after 0.3 s and 0.6 s, as they scroll.
+        Play.Spawn(s => s.target, 2.6f + 8f * 0.3f, 4.56f);
+        Play.Spawn(s => s.target, 6.2f + 8f * 0.6f, 5.93f);
+        float points = Play.Points;
+        Play.Shoot(12f / 6f * 400f / 3f, 9f / 18f * 400f / 3f);
+        Play.Run(0.8f);
+
+        Assert.InRange(Play.Points - points, 3000f, 3250f);
+        Assert.Equal(20, Pause.pJarCount);
+        Assert.Contains("text BonusPoints: + 2500", Play.Screen);
+        Assert.NotNull(GameObject.Find("Diamond(Clone)"));
+    }
+
+    [Fact]
+    public void AJarGivesPointsAndDiamonds()
+    {
+        Play.Game();
+        Play.Spawn(s => s.powerJar, 2f, 2.26f);
+        float points = Play.Points;
+        Play.Run(0.5f);
+
+        Assert.InRange(Play.Points - points, 1000f, 1200f);
+        Assert.Equal(15, Pause.pJarCount);
+        Assert.Contains("text BonusPoints: + 1000", Play.Screen);
+        Assert.True(AudioController.coin.isPlaying);
+    }
+
+    /// <summary>Puts a power-up where an arrow launched at (12, 9) passes after 0.4 s, and shoots it.</summary>
+    static void ShootPowerUp(System.Func<CreateEnemy, GameObject> prefab)
+    {
+        Play.Until(() => Play.Archer.arrowCount > 0 && Play.Archer.transform.position.y < 2.35f, 5f);
+        Play.Spawn(prefab, 3.8f + 8f * 0.4f, 5.12f);
+        Play.Shoot(12f / 6f * 400f / 3f, 9f / 18f * 400f / 3f);
+        Play.Run(0.5f);
+    }
+
+    [Fact]
+    public void PowerUpsHitByArrowsTakeEffect()
+    {
+        Play.Game();
+        Image icon = Play.Get<Image>("TriArrows");
+        SpriteRenderer bubble = GameObject.Find("ShieldBubble").GetComponent<SpriteRenderer>();
+
+        ShootPowerUp(s => s.shield);
+        Assert.True(Play.Archer.shieldOn);
+        Assert.True(bubble.enabled);
+        Play.Spawn(s => s.obstacleJump, -1f, 2.26f);
+        Play.Run(0.3f);
+        Assert.Equal(3, Play.Archer.health);
+        Play.Run(0.5f);
+        Assert.False(Play.Archer.shieldOn);
+        Assert.False(bubble.enabled);
+
+        int diamonds = Pause.pJarCount;
+        ShootPowerUp(s => s.magnet);
+        Assert.Equal(diamonds + 250, Pause.pJarCount);
+
+        ShootPowerUp(s => s.speedWarp);
+        Assert.True(PowerUpController.warpSpeed);
+        Play.Run(1f);
+        Assert.Equal(10000f, Play.Get<Score>("Score").scorePerSec);
+        Play.Run(4f);
+        Assert.False(PowerUpController.warpSpeed);
+
+        ShootPowerUp(s => s.laserOff);
+        GameObject laser = Play.Spawn(s => s.poweredLaser, 10f, 6f);
+        Play.Run(0.1f);
+        Assert.True(PowerUpController.lasersOff);
+        Assert.False(laser.transform.FindChild("PoweredLaser").FindChild("Beam").GetComponent<Collider2D>().enabled);
+        Play.Survive(8f);
+        Assert.False(PowerUpController.lasersOff);
+
+        ShootPowerUp(s => s.triArrow);
+        Assert.True(Play.Archer.triArrows);
+        Assert.True(icon.enabled);
+        int ammo = Play.Archer.arrowCount;
+        int arrows = Object.FindObjectsOfType<CreateArrowAtImpact>().Length;
+        Play.Do("hold Jump");
+        Play.Do("let Jump");
+        Assert.Equal(ammo, Play.Archer.arrowCount);
+        Assert.Equal(arrows + 3, Object.FindObjectsOfType<CreateArrowAtImpact>().Length);
+        Play.Survive(10f);
+        Assert.False(Play.Archer.triArrows);
+        Assert.False(icon.enabled);
+    }
+
+    [Fact]
+    public void AHitCostsAHeartThatComesBackLater()
+    {
+        Play.Game();
+        Play.Spawn(s => s.obstacleJump, -1f, 2.26f);
+        Play.Run(0.1f);
+        Assert.Equal(2, Play.Archer.health);
+        Assert.False(Play.Get<Image>("Heart3").enabled);
+        Assert.True(Play.Archer.noHit);
+        Play.Run(1f);
+        Assert.False(Play.Archer.noHit);
+        Assert.True(Play.Archer.archerSprite.enabled);
+        Play.Survive(8.5f);
+        Assert.Equal(2, Play.Archer.health);
+        Play.Survive(0.5f);
+
+        Assert.Equal(3, Play.Archer.health);
+        Assert.True(Play.Get<Image>("Heart3").enabled);
+    }
+}

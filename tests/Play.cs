@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
@@ -127,6 +128,19 @@ static class Play
         Do("touch 576 864");
         Do("move " + (576 - dx) + " " + (864 - dy));
         Do("lift");
+    }
+
+    /// <summary>Plays on for the given seconds, jumping each mine that comes near.</summary>
+    public static void Survive(float seconds)
+    {
+        for (int frame = 0; frame < seconds * 60; frame++)
+        {
+            float x = Archer.transform.position.x;
+            bool near = UnityEngine.Object.FindObjectsOfType<MineScript>().Any(m => m.transform.position.x - x > 1f && m.transform.position.x - x < 2.5f);
+            Archer.JumpButtonDown(near);
+            EngineHost.Frame();
+        }
+        Archer.JumpButtonDown(false);
     }
 
     /// <summary>Presses the jump button for the given seconds.</summary>
