@@ -1,0 +1,207 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 22 to 28: death, pause, retry, bosses, areas, scenery and quitting.</summary>
+public class RunTests
+{
+    static PauseGame Pause { get { return Play.Get<PauseGame>("UIManager"); } }
+
+    static float Panel(string name) { return Play.Get<RectTransform>(name).anchoredPosition.x; }
+
+    [Fact]
+    public void DeathOffersRevivesThenSavesAndShowsTheDeathMenu()
+    {
+        Play.Game(save => save.diaCount = 1500);
+        Play.Until(() => Play.Archer.dead, 20f);
+        Assert.Equal(0f, Panel("ContinuePanel"));
+        int diamonds = Pause.pJarCount;
+        Play.Do("click Player ContinueMenuDiam");
+        Assert.False(Play.Archer.dead);
+        Assert.Equal(3, Play.Archer.health);
+        Assert.Equal(diamonds - 1000, Pause.pJarCount);
+        Assert.Equal(1000f, Panel("ContinuePanel"));
+        Play.Run(3.5f);
+
+        Play.Until(() => Play.Archer.dead, 20f);
+        Play.Do("click Player ContinueMenuDiam");
+        Assert.Contains("text PopUpMessage: Not enough diamonds!", Play.Screen);
+        Play.Do("click PopUpManager Close");
+        Play.Do("click Player ContinueMenuAd");
+        Assert.False(Play.Archer.dead);
+        Play.Run(3.5f);
+        Play.Until(() => Play.Archer.dead, 20f);
+        Play.Do("click Player ContinueMenuAd");
+        Play.Run(3.5f);
+        Play.Until(() => Play.Archer.dead, 20f);
+        Play.Run(0.3f);
+
+        Assert.Equal(3, Play.Archer.revived);
+        Assert.Equal(1000f, Panel("ContinuePanel"));
+        Assert.Equal(Play.Points, Play.Saved().highScore[0]);
+        Assert.NotEqual("", Play.Get<Text>("TxtBubTxt").text);
+        Assert.Equal("show_menu", Play.Get<Animator>("SettingsMenu").currentState);
+    }
+
+    [Fact]
+    public void PauseShowsAQuoteAndResumesAfterACountdown()
+    {
+        Play.Game();
+        Play.Do("click UIManager GameToPause");
+        Assert.True(Pause.paused);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.NotEqual("", Play.Get<Text>("TxtBubTxt").text);
+        Play.Run(0.2f);
+        Assert.Equal("show_menu", Play.Get<Animator>("SettingsMenu").currentState);
+
+        Play.Do("click UIManager GameToPause");
+        Play.Run(2.5f);
+        Assert.Equal(0f, Time.timeScale);
+        Play.Run(0.8f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(Pause.paused);
+
+        Play.Do("click UIManager OnApplicationPause true");
+        Assert.True(Pause.paused);
+    }
+
+    [Fact]
+    public void RetryCostsTheBossLevelInDiamondsAndTheMenuSavesThem()
+    {
+        Play.Game(save => { save.bossLvlSelect = 2; save.diaCount = 150; });
+        Play.Do("click UIManager Retry");
+        Assert.Contains("you need 200", Play.Screen);
+        Play.Do("click PopUpManager Answer true");
+        Assert.Equal(250, Pause.pJarCount);
+
+        Play.Do("click UIManager Retry");
+        EngineHost.Frame();
+        Assert.Equal(50, Pause.pJarCount);
+        Assert.Equal(50, Play.Saved().diaCount);
+        Play.Run(1.5f);
+        Play.Spawn(s => s.powerJar, -1f, 2.26f);
+        Play.Run(0.3f);
+        Play.Do("click UIManager MainMenu");
+        EngineHost.Frame();
+
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        Assert.Equal(55, Play.Saved().diaCount);
+        Assert.Contains("text Diamonds: x55", Play.Screen);
+    }
+
+    /// <summary>A game at boss level 1 played until the boss is dead: its body when visible, its drone when out.</summary>
+    static void KillBoss()
+    {
+        Play.Until(() => GameObject.Find("BossLevel1(Clone)") != null, 1f);
+        GameObject boss = GameObject.Find("BossLevel1(Clone)");
+        Vector3 drone = new Vector3();
+        bool tracked = false;
+        float wait = 0f;
+        for (int frame = 0; frame < 120 * 60 && boss != null; frame++)
+        {
+            GameObject flying = GameObject.Find("Drone(Clone)");
+            Vector3 seen = flying != null ? flying.transform.position : new Vector3();
+            wait -= 1f / 60f;
+            if (Play.Archer.dead)
+            {
+                Play.Do("click Player ContinueMenuDiam");
+                Play.Run(3.5f);
+            }
+            else if (wait <= 0f && Play.Archer.arrowCount > 0 && Play.Archer.transform.position.y < 2.4f)
+            {
+                BossLevel1Script script = boss.GetComponent<BossLevel1Script>();
+                if (!BossLevel1Script.hidden && !script.hit)
+                {
+                    Play.ShootAt(boss.transform.position.x, boss.transform.position.y, 18f);
+                    wait = 0.3f;
+                }
+                else if (flying != null && tracked)
+                {
+                    Vector3 speed = (seen - drone) * 60f;
+                    float t = (seen.x + 1f) / 18f;
+                    Play.ShootAt(seen.x + speed.x * t, seen.y + speed.y * t, 18f);
+                    wait = 0.5f;
+                }
+            }
+            drone = seen;
+            tracked = flying != null;
+            EngineHost.Frame();
+        }
+        Assert.True(boss == null, "the boss lives");
+    }
+
+    [Fact]
+    public void ABossRollsInFightsAndDiesIntoTheNextLevel()
+    {
+        Play.Game(save => { save.bossLvlSelect = 1; save.diaCount = 100000; });
+        Play.Run(0.2f);
+        Assert.True(Play.Archer.bossExists);
+        Assert.True(Play.Get<Animator>("Warning").enabled);
+        Assert.Equal("WarningAlert", Play.Get<Animator>("Warning").currentState);
+
+        KillBoss();
+        Play.Run(0.1f);
+
+        Assert.False(Play.Archer.bossExists);
+        Assert.Equal(2, Play.Archer.currentBossLevel);
+        Assert.Equal(1, Play.Saved().bossLvlReached[0]);
+        Assert.True(Play.Archer.running);
+        Assert.Equal(3, Play.Archer.health);
+    }
+
+    [Fact]
+    public void AfterABossTheAreaChangesItsSpritesAndTextColours()
+    {
+        Play.Game(save => { save.bossLvlSelect = 1; save.diaCount = 100000; });
+        KillBoss();
+
+        Assert.Equal(1, ArcherController.currentArea);
+        Assert.Equal("Desert", GameObject.Find("Foreground").transform.FindChild("Tile1").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal(SpritePaletteSetter.High, Play.Get<Text>("LiveScore").color);
+    }
+
+    [Fact]
+    public void SceneryMovesFadesAndShakes()
+    {
+        Play.Game();
+        Vector3 layer = GameObject.Find("CloudLayer1").transform.position;
+        Vector3 butterfly = GameObject.Find("Butterfly").transform.position;
+        Play.Run(1f);
+        Assert.NotNull(GameObject.Find("Cloud(Clone)"));
+        Assert.NotNull(GameObject.Find("Area1Prop(Clone)"));
+        Assert.True(GameObject.Find("CloudLayer1").transform.position.x < layer.x);
+        Assert.NotEqual(butterfly.y, GameObject.Find("Butterfly").transform.position.y);
+
+        Score score = Play.Get<Score>("Score");
+        score.night = true;
+        score.snow = true;
+        Play.Run(0.1f);
+        Assert.True(Play.Get<SpriteRenderer>("NightSky").enabled);
+        Assert.Equal("NightFadeIn", Play.Get<Animator>("NightSky").currentState);
+        Assert.Equal("FadeAwayBack", Play.Get<Animator>("DayBack").currentState);
+        Assert.True(Play.Get<SpriteRenderer>("SnowHaze").enabled);
+
+        Transform camera = GameObject.Find("PlayerCamera").transform;
+        Play.Spawn(s => s.obstacleJump, -1f, 2.26f);
+        Play.Run(0.05f);
+        Assert.NotEqual(5.625f, camera.position.y);
+        Play.Run(0.3f);
+        Assert.Equal(5.625f, camera.position.y, 3);
+    }
+
+    [Fact]
+    public void EscapeSavesAndQuitsAndExitQuits()
+    {
+        Play.Boot();
+        Play.Do("click GameData MusicMute");
+        Play.Do("hold Escape");
+
+        Assert.True(EngineHost.QuitRequested);
+        Assert.True(Play.Saved().musicMuted);
+        Play.Boot();
+        Play.Do("click Exit OnMouseDown");
+        Assert.True(EngineHost.QuitRequested);
+    }
+}
