@@ -1253,6 +1253,7 @@ public class ArcherController : MonoBehaviour
         if (pauseGame.pJarCount >= 1000)
         {
             pauseGame.pJarCount -= 1000;
+            PersistentData.instance.diaCount = pauseGame.pJarCount;
             PersistentData.instance.SaveGameData(difficulty);
 
             StartCoroutine("RevivalSequence");

@@ -22,6 +22,7 @@ public class RunTests
         Assert.False(Play.Archer.dead);
         Assert.Equal(3, Play.Archer.health);
         Assert.Equal(diamonds - 1000, Pause.pJarCount);
+        Assert.Equal(diamonds - 1000, Play.Saved().diaCount);
         Assert.Equal(1000f, Panel("ContinuePanel"));
         Play.Run(3.5f);
 
