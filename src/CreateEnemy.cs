@@ -223,8 +223,8 @@ public class CreateEnemy : MonoBehaviour
     {
         if (powerUp)
         {
-            // Int Range(0,4) returns 0 to 3.
-            int powerUpSelect = Random.Range(0,4);
+            // Int Range(0,5) returns 0 to 4, one for each power-up.
+            int powerUpSelect = Random.Range(0,5);
             if (powerUpSelect == 0)
             {
                 yield return new WaitForSeconds(2f);
@@ -257,7 +257,7 @@ public class CreateEnemy : MonoBehaviour
                 StartCoroutine("PowerUpTimer");
                 targetExists = false;
             }
-            else if (powerUpSelect == 3)
+            else if (powerUpSelect == 4)
             {
                 yield return new WaitForSeconds(2f);
                 targetHeight = Random.Range(4f, 6.5f);
