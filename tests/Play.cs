@@ -130,13 +130,14 @@ static class Play
         Do("lift");
     }
 
-    /// <summary>Plays on for the given seconds, jumping each mine that comes near.</summary>
+    /// <summary>Plays on for the given seconds, jumping each mine and low gate that comes near.</summary>
     public static void Survive(float seconds)
     {
         for (int frame = 0; frame < seconds * 60; frame++)
         {
             float x = Archer.transform.position.x;
-            bool near = UnityEngine.Object.FindObjectsOfType<MineScript>().Any(m => m.transform.position.x - x > 1f && m.transform.position.x - x < 2.5f);
+            bool near = UnityEngine.Object.FindObjectsOfType<ScrollAcross>().Any(o => (o.name == "Mine(Clone)" || o.name == "Gate(Clone)" && o.transform.position.y < 5f)
+                && o.transform.position.x - x > 1f && o.transform.position.x - x < 2.5f);
             Archer.JumpButtonDown(near);
             EngineHost.Frame();
         }
