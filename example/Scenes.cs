@@ -129,6 +129,20 @@ public static class Scenes
         return ground;
     }
 
+    /// <summary>The archer's body, shared by the menu's and the game's: it falls, lands and is drawn in the palette.</summary>
+    static GameObject Runner(string name)
+    {
+        GameObject player = Obj(name, -1f, 2.3f, "Player");
+        Body(player, 4f);
+        Box(player, 0.8f, 1f, false);
+        Anim(player);
+        Sprite(player);
+        Add<SpriteSwapper>(player);
+        Child(player, "GroundCheck", 0f, -0.5f);
+        Child(player, "DustSpawn", 0.3f, -0.5f);
+        return player;
+    }
+
     static AudioSource Audio(GameObject go, float length)
     {
         var a = Add<AudioSource>(go);
@@ -197,15 +211,10 @@ public static class Scenes
         Add<Camera>(camera);
         Add<setCameraSizeMM>(camera);
 
-        GameObject player = Obj("MMPlayer", -1f, 2.3f, "Player");
-        Body(player, 4f);
-        Box(player, 0.8f, 1f, false);
-        Anim(player);
-        Sprite(player);
-        Add<SpriteSwapper>(player);
+        GameObject player = Runner("MMPlayer");
         ArcherControllerMM archer = Add<ArcherControllerMM>(player);
-        archer.groundCheck = Child(player, "GroundCheck", 0f, -0.5f).transform;
-        archer.dCloudSpawn = Child(player, "DustSpawn", 0.3f, -0.5f);
+        archer.groundCheck = player.transform.FindChild("GroundCheck");
+        archer.dCloudSpawn = player.transform.FindChild("DustSpawn").gameObject;
         archer.groundRadius = 0.2f;
         archer.whatIsGround = 1 << GroundLayer;
         archer.jumpHeight = 12f;
@@ -339,15 +348,10 @@ public static class Scenes
 
     static void Player()
     {
-        GameObject player = Obj("Player", -1f, 2.3f, "Player");
-        Body(player, 4f);
-        Box(player, 0.8f, 1f, false);
-        Anim(player);
-        Sprite(player);
-        Add<SpriteSwapper>(player);
+        GameObject player = Runner("Player");
         ArcherController archer = Add<ArcherController>(player);
-        archer.groundCheck = Child(player, "GroundCheck", 0f, -0.5f).transform;
-        archer.dCloudSpawn = Child(player, "DustSpawn", 0.3f, -0.5f);
+        archer.groundCheck = player.transform.FindChild("GroundCheck");
+        archer.dCloudSpawn = player.transform.FindChild("DustSpawn").gameObject;
         archer.groundRadius = 0.2f;
         archer.whatIsGround = 1 << GroundLayer;
         archer.projectileCircleLayer = 1 << CircleLayer;
