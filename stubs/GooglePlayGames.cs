@@ -14,16 +14,7 @@ namespace GooglePlayGames
 {
     public class PlayGamesUserProfile
     {
-        public string userName { get; private set; }
-        public string id { get; private set; }
-        public string AvatarURL { get; private set; }
-
-        protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl)
-        {
-            userName = displayName;
-            id = playerId;
-            AvatarURL = avatarUrl;
-        }
+        protected PlayGamesUserProfile(string displayName, string playerId, string avatarUrl) { }
     }
 
     public class PlayGamesLocalUser : PlayGamesUserProfile, ILocalUser
@@ -123,9 +114,9 @@ namespace GooglePlayGames.BasicApi.SavedGame
 {
     public enum SavedGameRequestStatus { Success, AuthenticationError, BadInputError }
 
-    public enum DataSource { ReadCacheOrNetwork, ReadNetworkOnly }
+    public enum DataSource { ReadCacheOrNetwork }
 
-    public enum ConflictResolutionStrategy { UseLongestPlaytime, UseOriginal, UseUnmerged }
+    public enum ConflictResolutionStrategy { UseLongestPlaytime }
 
     public interface ISavedGameMetadata
     {

@@ -86,7 +86,6 @@ namespace UnityEngine
         public void Play(string stateName) { currentState = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { currentState = stateName; }
         public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool b; return bools.TryGetValue(name, out b) && b; }
     }
 
     public class AudioClip : Object
@@ -206,5 +205,5 @@ namespace UnityEngine
 
     public enum TextureFormat { RGBA32 }
 
-    public enum FilterMode { Point, Bilinear }
+    public enum FilterMode { Point }
 }

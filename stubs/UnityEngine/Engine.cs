@@ -428,8 +428,6 @@ namespace UnityEngine
 
         public static bool QuitRequested { get { return Engine.quit; } }
 
-        public static int FrameCount { get { return Engine.frameCount; } }
-
         /// <summary>Every object of the active scene and the kept ones, in the order they were made.</summary>
         public static GameObject[] SceneObjects() { return Engine.SceneObjects().ToArray(); }
     }

@@ -211,13 +211,7 @@ namespace UnityEngine
             set { localEulerAngles = value.eulerAngles; }
         }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public Transform FindChild(string name) { return children.FirstOrDefault(c => c.gameObject.objName == name); }
-
-        public Transform Find(string name) { return FindChild(name); }
 
         public void Translate(Vector3 translation) { position = position + translation; }
 
