@@ -151,6 +151,7 @@ public class ObstacleTests
         Assert.Equal(20, Pause.pJarCount);
         Assert.Contains("text BonusPoints: + 2500", Play.Screen);
         Assert.NotNull(GameObject.Find("Diamond(Clone)"));
+        Assert.Contains("2_birds=100", Play.Log(() => Play.Do("click GameData ShowAchievements")));
     }
 
     [Fact]

@@ -84,12 +84,14 @@ public class RunTests
         Play.Run(1.5f);
         Play.Spawn(s => s.powerJar, -1f, 2.26f);
         Play.Run(0.3f);
+        int points = (int)Play.Points;
         Play.Do("click UIManager MainMenu");
         EngineHost.Frame();
 
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(55, Play.Saved().diaCount);
         Assert.Contains("text Diamonds: x55", Play.Screen);
+        Assert.Contains("text HighScore: " + points, Play.Screen);
     }
 
     /// <summary>A game at boss level 1 played until the boss is dead: its body when visible, its drone when out.</summary>
@@ -150,6 +152,7 @@ public class RunTests
         Assert.Equal(1, Play.Saved().bossLvlReached[0]);
         Assert.True(Play.Archer.running);
         Assert.Equal(3, Play.Archer.health);
+        Assert.Contains("ACHIEVEMENT_ID_PLACEHOLDER=100", Play.Log(() => Play.Do("click GameData ShowAchievements")));
     }
 
     [Fact]
