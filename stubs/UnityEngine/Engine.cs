@@ -5,7 +5,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -23,7 +22,7 @@ namespace UnityEngine
 
         internal static bool building, inFixedStep, quit;
         internal static int activeScene = -1, pendingScene = -1, frameCount;
-        internal static float time, realtime, timeScale = 1f, fixedTime, fixedAccumulator;
+        internal static float time, realtime, timeScale = 1f, fixedAccumulator;
         internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
         internal static Touch[] touches = new Touch[0];
         internal static int screenWidth = 1920, screenHeight = 1080;
@@ -41,7 +40,7 @@ namespace UnityEngine
             building = inFixedStep = quit = false;
             activeScene = pendingScene = -1;
             frameCount = 0;
-            time = realtime = fixedTime = fixedAccumulator = 0f;
+            time = realtime = fixedAccumulator = 0f;
             timeScale = 1f;
             Physics2D.contacts.Clear();
             Physics2D.gravity = new Vector2(0f, -9.81f);
@@ -346,7 +345,6 @@ namespace UnityEngine
             while (fixedAccumulator >= FixedStep - 1e-6f)
             {
                 fixedAccumulator -= FixedStep;
-                fixedTime += FixedStep;
                 inFixedStep = true;
                 Send("FixedUpdate");
                 Physics2D.Step(FixedStep);
