@@ -143,6 +143,15 @@ public static class Scenes
         return player;
     }
 
+    /// <summary>The foreground strip: two tiles whose sprites change with the area.</summary>
+    static GameObject Foreground()
+    {
+        GameObject foreground = Obj("Foreground", 0f, 1f);
+        Sprite(Child(foreground, "Tile1"));
+        Sprite(Child(foreground, "Tile2", 20f, 0f));
+        return foreground;
+    }
+
     static AudioSource Audio(GameObject go, float length)
     {
         var a = Add<AudioSource>(go);
@@ -229,13 +238,10 @@ public static class Scenes
         Add<CreateArrowAtImpactMM>(arrow).arrow = stuck;
         archer.projectile = arrow;
 
-        GameObject foreground = Obj("Foreground", 0f, 1f);
-        ScrollForegroundMM scroll = Add<ScrollForegroundMM>(foreground);
+        ScrollForegroundMM scroll = Add<ScrollForegroundMM>(Foreground());
         scroll.scrollSpeed = 8f;
         scroll.tileSize = 20f;
         scroll.areas = Sprites("Grass", "Desert", "Snow");
-        Sprite(Child(foreground, "Tile1"));
-        Sprite(Child(foreground, "Tile2", 20f, 0f));
         Sprite(Scroll<ScrollAcrossMM>(Obj("Hills", 0f, 3f), 1f).gameObject);
 
         GameObject jar = Obj("MenuJar", 8f, 2.3f, "PowerJar");
@@ -492,13 +498,10 @@ public static class Scenes
 
     static void Scenery()
     {
-        GameObject foreground = Obj("Foreground", 0f, 1f);
-        ScrollForeground scroll = Add<ScrollForeground>(foreground);
+        ScrollForeground scroll = Add<ScrollForeground>(Foreground());
         scroll.scrollSpeed = 8f;
         scroll.tileSize = 20f;
         scroll.areas = Sprites("Grass", "Desert", "Snow");
-        Sprite(Child(foreground, "Tile1"));
-        Sprite(Child(foreground, "Tile2", 20f, 0f));
 
         GameObject cloud = Scrolling("Cloud", "Cloud");
         cloud.GetComponent<ScrollAcross>().scrollSpeed = 1f;
