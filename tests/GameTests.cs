@@ -22,8 +22,10 @@ public class GameTests
         Play.Until(() => GameObject.Find("Gate(Clone)") != null && Time.timeScale == 0f);
         Play.Jump(0.3f);
         Play.Until(() => !Play.Archer.running);
-        Play.ShootAt(5f, 6f, 12f);
-        Play.Until(() => GameObject.Find("Box") != null && !Play.Archer.running);
+        Vector3 laser = GameObject.Find("PoweredLaser").transform.position;
+        Play.ShootAt(laser.x, laser.y, 12f);
+        // The target scrolls in on screen (x under 16) and the run stops for the shot.
+        Play.Until(() => GameObject.Find("Box") != null && GameObject.Find("Box").transform.position.x < 16f && !Play.Archer.running);
         Vector3 target = GameObject.Find("Box").transform.position;
         Play.ShootAt(target.x, target.y, 12f);
         Play.Until(() => !ArcherController.tutorial, 15f);
@@ -31,8 +33,11 @@ public class GameTests
         Assert.False(PersistentData.instance.tutorial);
         Assert.False(Play.Saved().tutorial);
         Assert.Equal(3, Play.Archer.health);
-        Assert.Equal(15, Play.Get<PauseGame>("UIManager").pJarCount);
-        Play.Until(() => Play.Get<PauseGame>("UIManager").pJarCount == 20, 4f);
+        Assert.Equal(20, Play.Get<PauseGame>("UIManager").pJarCount);
+        Play.Do("click UIManager MainMenu");
+        EngineHost.Frame();
+        Play.StartGame();
+        Assert.False(ArcherController.tutorial);
     }
 
     [Fact]

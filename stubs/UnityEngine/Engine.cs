@@ -163,6 +163,9 @@ namespace UnityEngine
                 c.done = true;
                 return;
             }
+            // Waiting coroutines resume in the order they last yielded, as in Unity.
+            coroutines.Remove(c);
+            coroutines.Add(c);
             c.wait = c.routine.Current;
             c.waitStart = c.wait is WaitForSecondsRealtime ? realtime : time;
             c.frame = frameCount;
