@@ -94,10 +94,7 @@ public class AudioController : MonoBehaviour
 		powerUp = gameAudio [19];
 
 		//Set the volume based on mute data
-		audioMuted = PersistentData.instance.audioMuted;
-		musicMuted = PersistentData.instance.musicMuted;
-
-		if (audioMuted == true) {
+		if (PersistentData.instance.audioMuted == true) {
 			VolumeControlAudio (0f);
 		}
 
@@ -106,7 +103,7 @@ public class AudioController : MonoBehaviour
 			VolumeControlAudio(PersistentData.instance.audioVolume);
 		}
 
-		if (musicMuted == true) {
+		if (PersistentData.instance.musicMuted == true) {
 
 			VolumeControlMusic(0f);
 		} 
@@ -115,6 +112,10 @@ public class AudioController : MonoBehaviour
 		{
 			VolumeControlMusic (PersistentData.instance.musicVolume);
 		}
+
+		// The flags are set last, as the volume calls above do nothing while they are on.
+		audioMuted = PersistentData.instance.audioMuted;
+		musicMuted = PersistentData.instance.musicMuted;
 	}
 
 	/// <summary>
