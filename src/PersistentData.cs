@@ -286,6 +286,7 @@ public class PersistentData : MonoBehaviour
 			highScore = 0;
 			Debug.Log("Highscore was null, creating data. Highscore is " + highScore);
 		}
+		HighScore1.currentHS1 = highScore;
 
 		//if unlocked characters is not null, load it. Otherwise create new data 
 		if (data.unlockedCharacters[0] && loaded)
