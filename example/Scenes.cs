@@ -441,6 +441,8 @@ public static class Scenes
 
         GameObject chassis = Scrolling("PoweredLaserChassis");
         Anim(chassis);
+        // The root's own collider meets the edge trigger, so that its DestroyEverything removes it.
+        Box(chassis, 1f, 1f);
         GameObject powered = Child(chassis, "PoweredLaser");
         Anim(powered);
         Sprite(powered);
@@ -456,6 +458,7 @@ public static class Scenes
 
         GameObject target = Scrolling("TargetBox");
         Anim(target);
+        Box(target, 1f, 1f);
         GameObject box = Child(target, "Box", 0f, 0f, "Target");
         Add<CircleCollider2D>(box).isTrigger = true;
         Sprite(box);
@@ -488,7 +491,8 @@ public static class Scenes
 
         GameObject bomber = Prefab("Bomber");
         Body(bomber, 0f);
-        Box(bomber, 1f, 6f, true, 0f, -2.5f);
+        // A thin trigger under the bomber: the archer enters it when the bomber is over it, and the bomb falls on it.
+        Box(bomber, 0.1f, 6f, true, 0f, -2.5f);
         Sprite(bomber);
         Anim(bomber);
         Add<DestroyEverything>(bomber);
@@ -575,7 +579,9 @@ public static class Scenes
         script.health = 6;
         script.startPosition = new Vector2(14f, 2.8f);
         script.assignedPosition = new Vector2(8f, 2.8f);
-        script.projectileLaunch = new Vector2(7f, 3f);
+        // Attack1's volleys start at this world point; the alternate attack of every fifth level
+        // (BossAttack5's Fire) adds it to the boss's position, so there it is just in front of the boss.
+        script.projectileLaunch = level % 5 == 0 ? new Vector2(-1.5f, 0f) : new Vector2(7f, 3f);
         script.attackAngle = 0f;
         script.attackSpeedMax = -10f;
         script.attackSpeedMin = -8f;
@@ -588,7 +594,8 @@ public static class Scenes
 
         GameObject explosion = Effect("Explosion", 0.5f);
         GameObject bullet = Prefab("BossBullet", "Enemy");
-        Body(bullet, 0f);
+        // Fire gives no speed: the bullet comes at the archer as the obstacles scroll. Attack1 sets its own.
+        Body(bullet, 0f).velocity = new Vector2(-8f, 0f);
         Box(bullet, 0.4f, 0.2f);
         Sprite(bullet);
         Add<DestroyEverything>(bullet);

@@ -137,8 +137,25 @@ public class ObstacleTests
         Play.Until(() => Play.Archer.health < 3, 5f);
         Play.Until(() => mine == null, 5f);
         Play.Until(() => GameObject.Find("FloatingLaser(Clone)") != null, 10f);
-
         Assert.True(Play.Points > 1500);
+
+        // A powered laser and a target box that pass the archer go at the edge too.
+        GameObject laser = Play.Spawn(s => s.poweredLaser, -10f, 6f);
+        GameObject target = Play.Spawn(s => s.target, -10f, 5f);
+        Play.Run(1f);
+        Assert.True(laser == null);
+        Assert.True(target == null);
+    }
+
+    [Fact]
+    public void ABombersBombFallsOnTheArcherBelow()
+    {
+        Play.Game();
+        // As the third boss sends it: from the right, at the speed the obstacles scroll.
+        Play.Spawn(s => s.bomber, 6f, 5f).GetComponent<Rigidbody2D>().velocity = new Vector2(-8f, 0f);
+        Play.Run(1.5f);
+
+        Assert.Equal(2, Play.Archer.health);
     }
 
     [Fact]

@@ -155,6 +155,43 @@ public class RunTests
         Assert.Contains("ACHIEVEMENT_ID_PLACEHOLDER=100", Play.Log(() => Play.Do("click GameData ShowAchievements")));
     }
 
+    /// <summary>A game started from boss 5 in the menu, up to the boss rising for its alternate attack.</summary>
+    static void FifthBossRises()
+    {
+        Play.Boot(save => save.bossLvlReached[0] = 5);
+        Play.Do("click Boss5 SendRank");
+        Play.StartGame();
+        GameObject boss = GameObject.Find("BossLevel5(Clone)");
+        Play.Until(() => boss.transform.position.y > 6f, 10f);
+    }
+
+    static CreateExplosion[] Bullets { get { return Object.FindObjectsOfType<CreateExplosion>(); } }
+
+    [Fact]
+    public void TheFifthBossFiresAStreamWhoseGapTheArcherCanKeepTo()
+    {
+        // Standing, the archer is hit by the stream below the gap before the boss's missile wall comes.
+        FifthBossRises();
+        Play.Until(() => Play.Archer.health < 3, 2.7f);
+
+        // The same attack again, jumping each low bullet as it comes: the archer is in the gap.
+        FifthBossRises();
+        float reached = float.MaxValue;
+        for (int frame = 0; frame < 2.7f * 60; frame++)
+        {
+            float x = Play.Archer.transform.position.x;
+            Play.Archer.JumpButtonDown(Bullets.Any(b => b.transform.position.y < 3.4f && b.transform.position.x - x > 1f && b.transform.position.x - x < 2.5f));
+            reached = Bullets.Select(b => b.transform.position.x).DefaultIfEmpty(reached).Min();
+            EngineHost.Frame();
+        }
+        Play.Archer.JumpButtonDown(false);
+
+        Assert.True(reached < Play.Archer.transform.position.x);
+        Assert.Equal(3, Play.Archer.health);
+        Play.Run(2f);
+        Assert.Empty(Bullets);
+    }
+
     [Fact]
     public void AfterABossTheAreaChangesItsSpritesAndTextColours()
     {
