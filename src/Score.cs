@@ -38,6 +38,11 @@ public class Score : MonoBehaviour {
 			// 5,000.
 			points += ((diff / 2) * (scorePerSec) * Time.deltaTime);
 		} 
+
+		// Day and night take turns with the game's time, a minute each; the snow area has its haze.
+		cycle += Time.deltaTime;
+		night = (int)(cycle / 60f) % 2 == 1;
+		snow = ArcherController.currentArea == 2;
 			
 
 	}

@@ -190,15 +190,6 @@ public class ObstacleTests
         Assert.True(AudioController.coin.isPlaying);
     }
 
-    /// <summary>Puts a power-up where an arrow launched at (12, 9) passes after 0.4 s, and shoots it.</summary>
-    static void ShootPowerUp(System.Func<CreateEnemy, GameObject> prefab)
-    {
-        Play.Until(() => Play.Archer.arrowCount > 0 && Play.Archer.transform.position.y < 2.35f, 5f);
-        Play.Spawn(prefab, 3.8f + 8f * 0.4f, 5.12f);
-        Play.Shoot(12f / 6f * 400f / 3f, 9f / 18f * 400f / 3f);
-        Play.Run(0.5f);
-    }
-
     [Fact]
     public void PowerUpsHitByArrowsTakeEffect()
     {
@@ -206,7 +197,7 @@ public class ObstacleTests
         Image icon = Play.Get<Image>("TriArrows");
         SpriteRenderer bubble = GameObject.Find("ShieldBubble").GetComponent<SpriteRenderer>();
 
-        ShootPowerUp(s => s.shield);
+        Play.ShootPowerUp(s => s.shield);
         Assert.True(Play.Archer.shieldOn);
         Assert.True(bubble.enabled);
         Play.Spawn(s => s.obstacleJump, -1f, 2.26f);
@@ -217,17 +208,17 @@ public class ObstacleTests
         Assert.False(bubble.enabled);
 
         int diamonds = Pause.pJarCount;
-        ShootPowerUp(s => s.magnet);
+        Play.ShootPowerUp(s => s.magnet);
         Assert.Equal(diamonds + 250, Pause.pJarCount);
 
-        ShootPowerUp(s => s.speedWarp);
+        Play.ShootPowerUp(s => s.speedWarp);
         Assert.True(PowerUpController.warpSpeed);
         Play.Run(1f);
         Assert.Equal(10000f, Play.Get<Score>("Score").scorePerSec);
         Play.Run(4f);
         Assert.False(PowerUpController.warpSpeed);
 
-        ShootPowerUp(s => s.laserOff);
+        Play.ShootPowerUp(s => s.laserOff);
         GameObject laser = Play.Spawn(s => s.poweredLaser, 10f, 6f);
         Play.Run(0.1f);
         Assert.True(PowerUpController.lasersOff);
@@ -235,7 +226,7 @@ public class ObstacleTests
         Play.Survive(8f);
         Assert.False(PowerUpController.lasersOff);
 
-        ShootPowerUp(s => s.triArrow);
+        Play.ShootPowerUp(s => s.triArrow);
         Assert.True(Play.Archer.triArrows);
         Assert.True(icon.enabled);
         int ammo = Play.Archer.arrowCount;

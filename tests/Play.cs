@@ -130,18 +130,40 @@ static class Play
         Do("lift");
     }
 
-    /// <summary>Plays on for the given seconds, jumping each mine and low gate that comes near.</summary>
+    /// <summary>
+    /// Plays on for the given seconds: jumps each mine and low gate that comes near, and shoots each
+    /// powered laser ahead where it will be when the arrow gets there.
+    /// </summary>
     public static void Survive(float seconds)
     {
+        var shot = new System.Collections.Generic.List<ScrollAcross>();
         for (int frame = 0; frame < seconds * 60; frame++)
         {
-            float x = Archer.transform.position.x;
-            bool near = UnityEngine.Object.FindObjectsOfType<ScrollAcross>().Any(o => (o.name == "Mine(Clone)" || o.name == "Gate(Clone)" && o.transform.position.y < 5f)
-                && o.transform.position.x - x > 1f && o.transform.position.x - x < 2.5f);
-            Archer.JumpButtonDown(near);
+            bool jump = false;
+            foreach (ScrollAcross o in UnityEngine.Object.FindObjectsOfType<ScrollAcross>())
+            {
+                Vector3 p = o.transform.position;
+                float ahead = p.x - Archer.transform.position.x;
+                jump |= o.name == "Mine(Clone)" && ahead > 1f && ahead < 2.5f || o.name == "Gate(Clone)" && p.y < 5.2f && ahead > 0f && ahead < 4f;
+                if (o.name == "PoweredLaserChassis(Clone)" && ahead > 5f && ahead < 9f && Archer.arrowCount > 0 && !shot.Contains(o))
+                {
+                    shot.Add(o);
+                    ShootAt(p.x - 8f * ahead / 20f, p.y, 12f);
+                }
+            }
+            Archer.JumpButtonDown(jump);
             EngineHost.Frame();
         }
         Archer.JumpButtonDown(false);
+    }
+
+    /// <summary>Puts a power-up where an arrow launched at (12, 9) passes after 0.4 s, and shoots it.</summary>
+    public static void ShootPowerUp(Func<CreateEnemy, GameObject> prefab)
+    {
+        Until(() => Archer.arrowCount > 0 && Archer.transform.position.y < 2.35f, 5f);
+        Spawn(prefab, 3.8f + 8f * 0.4f, 5.12f);
+        Shoot(12f / 6f * 400f / 3f, 9f / 18f * 400f / 3f);
+        Run(0.5f);
     }
 
     /// <summary>Presses the jump button for the given seconds.</summary>

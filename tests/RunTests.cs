@@ -94,11 +94,11 @@ public class RunTests
         Assert.Contains("text HighScore: " + points, Play.Screen);
     }
 
-    /// <summary>A game at boss level 1 played until the boss is dead: its body when visible, its drone when out.</summary>
-    static void KillBoss()
+    /// <summary>A game at the given boss level played until the boss is dead: its body when visible, its drone when out.</summary>
+    public static void KillBoss(int level = 1)
     {
-        Play.Until(() => GameObject.Find("BossLevel1(Clone)") != null, 1f);
-        GameObject boss = GameObject.Find("BossLevel1(Clone)");
+        Play.Until(() => GameObject.Find("BossLevel" + level + "(Clone)") != null, 1f);
+        GameObject boss = GameObject.Find("BossLevel" + level + "(Clone)");
         Vector3 drone = new Vector3();
         bool tracked = false;
         float wait = 0f;
@@ -192,15 +192,30 @@ public class RunTests
         Assert.Empty(Bullets);
     }
 
+    static string Tile { get { return GameObject.Find("Foreground").transform.FindChild("Tile1").GetComponent<SpriteRenderer>().sprite.name; } }
+
     [Fact]
-    public void AfterABossTheAreaChangesItsSpritesAndTextColours()
+    public void AfterEachBossTheAreaChangesItsSpritesTextColoursAndHaze()
     {
-        Play.Game(save => { save.bossLvlSelect = 1; save.diaCount = 100000; });
+        Play.Game(save => { save.difficulty = 4; save.bossLvlSelect = 1; save.diaCount = 100000; });
         KillBoss();
 
         Assert.Equal(1, ArcherController.currentArea);
-        Assert.Equal("Desert", GameObject.Find("Foreground").transform.FindChild("Tile1").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("Desert", Tile);
         Assert.Equal(SpritePaletteSetter.High, Play.Get<Text>("LiveScore").color);
+        Assert.False(Play.Get<SpriteRenderer>("SnowHaze").enabled);
+
+        // Two warps take the score past the second boss's threshold.
+        Play.ShootPowerUp(s => s.speedWarp);
+        Play.Until(() => !PowerUpController.warpSpeed, 6f);
+        Play.ShootPowerUp(s => s.speedWarp);
+        Play.Until(() => GameObject.Find("BossLevel2(Clone)") != null, 6f);
+        KillBoss(2);
+
+        Assert.Equal(2, ArcherController.currentArea);
+        Assert.Equal("Snow", Tile);
+        Assert.True(Play.Get<SpriteRenderer>("SnowHaze").enabled);
+        Assert.Equal("HazeIn", Play.Get<Animator>("SnowHaze").currentState);
     }
 
     [Fact]
@@ -215,14 +230,18 @@ public class RunTests
         Assert.True(GameObject.Find("CloudLayer1").transform.position.x < layer.x);
         Assert.NotEqual(butterfly.y, GameObject.Find("Butterfly").transform.position.y);
 
-        Score score = Play.Get<Score>("Score");
-        score.night = true;
-        score.snow = true;
-        Play.Run(0.1f);
+        // Night falls after a minute of play and lifts after the next; aiming's slow motion slows
+        // the clock a little.
+        Animator night = Play.Get<Animator>("NightSky");
+        Play.Survive(55f);
+        Assert.Null(night.currentState);
+        Play.Survive(10f);
         Assert.True(Play.Get<SpriteRenderer>("NightSky").enabled);
-        Assert.Equal("NightFadeIn", Play.Get<Animator>("NightSky").currentState);
+        Assert.Equal("NightFadeIn", night.currentState);
         Assert.Equal("FadeAwayBack", Play.Get<Animator>("DayBack").currentState);
-        Assert.True(Play.Get<SpriteRenderer>("SnowHaze").enabled);
+        Play.Survive(70f);
+        Assert.Equal("NightFadeOut", night.currentState);
+        Assert.Equal("FadeInBack", Play.Get<Animator>("DayBack").currentState);
 
         Transform camera = GameObject.Find("PlayerCamera").transform;
         Play.Spawn(s => s.obstacleJump, -1f, 2.26f);
