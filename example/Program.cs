@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// <summary>
 /// Does the engine's part: loads scene 0, runs 60 frames a second as the typed commands ask, and
 /// gives the player's touches, buttons and clicks.
-/// Saves go to the folder given as the first argument, else $ARCHER_DASH_SAVES, else ./saves.
+/// Saves go to the folder given as the first argument, else $SAVES, else ./saves; the cloud's saved
+/// games to the folder given as the second, else memory; $SCREEN (e.g. 1024x768) is the screen size.
 /// </summary>
 public static class Program
 {
@@ -16,10 +17,9 @@ public static class Program
 
     public static int Main(string[] args)
     {
-        string saves = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("ARCHER_DASH_SAVES") ?? "saves";
-        Scenes.Start(saves);
+        Start(args);
         EngineHost.Frame();
-        Console.WriteLine("Commands: wait S | touch X Y | move X Y | lift | hold NAME | let NAME | click OBJECT METHOD [ARG] | screen | quit");
+        Console.WriteLine("Commands: wait S | touch X Y | move X Y | lift | hold NAME | let NAME | click OBJECT METHOD [ARG] | background | foreground | screen | quit");
         string line;
         while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -36,6 +36,18 @@ public static class Program
             }
         }
         return 0;
+    }
+
+    /// <summary>A fresh engine with the scenes, the save and cloud folders of the arguments and the host's screen.</summary>
+    public static void Start(string[] args)
+    {
+        Scenes.Start(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("SAVES") ?? "saves", args.Length > 1 ? args[1] : null);
+        string screen = Environment.GetEnvironmentVariable("SCREEN");
+        if (!string.IsNullOrEmpty(screen))
+        {
+            string[] size = screen.Split('x');
+            EngineHost.SetScreen(int.Parse(size[0]), int.Parse(size[1]), 400f);
+        }
     }
 
     /// <summary>Runs one typed command and says what came of it.</summary>
@@ -55,6 +67,11 @@ public static class Program
             case "hold":
             case "let":
                 EngineHost.SetButton(words[1], words[0] == "hold");
+                EngineHost.Frame();
+                return "ok";
+            case "background":
+            case "foreground":
+                EngineHost.ApplicationPause(words[0] == "background");
                 EngineHost.Frame();
                 return "ok";
             case "click":
@@ -84,7 +101,7 @@ public static class Program
         return "ok";
     }
 
-    /// <summary>The active scene, each shown Text with its text and each shown Image.</summary>
+    /// <summary>The active scene, each shown Text with its text, each shown Image and each animator's last state.</summary>
     public static string Screen()
     {
         var lines = new System.Collections.Generic.List<string> { "scene " + SceneManager.GetActiveScene().buildIndex };
@@ -94,6 +111,8 @@ public static class Program
             if (text != null && text.enabled) lines.Add("text " + go.name + ": " + text.text);
             Image image = go.GetComponent<Image>();
             if (image != null && image.enabled) lines.Add("image " + go.name);
+            Animator animator = go.GetComponent<Animator>();
+            if (animator != null && animator.currentState != null) lines.Add("anim " + go.name + ": " + animator.currentState);
         }
         return string.Join(Environment.NewLine, lines);
     }

@@ -13,10 +13,11 @@ public static class Scenes
     public const int CircleLayer = 9;
     public const int NumOfBosses = 5;
 
-    /// <summary>A fresh engine with the three scenes and the resources, saving into saveFolder; scene 0 loads on the first frame.</summary>
-    public static void Start(string saveFolder)
+    /// <summary>A fresh engine with the three scenes and the resources, saving into saveFolder and the cloud's saved games into cloudFolder (null: memory); scene 0 loads on the first frame.</summary>
+    public static void Start(string saveFolder, string cloudFolder = null)
     {
         EngineHost.Reset();
+        EngineHost.SetCloudFolder(cloudFolder);
         Directory.CreateDirectory(saveFolder);
         // The game saves beside its persistent data folder, as on the phone.
         EngineHost.PersistentDataPath = Path.Combine(Path.GetFullPath(saveFolder), "files");

@@ -1,9 +1,11 @@
 // Stand-in for the Play Games plugin: sign-in succeeds for one local player once the platform is
-// active; saved games are kept in memory for the run, by name, with their played time; reported
-// scores and achievements are kept and printed by the leaderboard and achievement views.
+// active; saved games are kept by name, with their played time, in memory for the run or as files
+// in the cloud folder the host names; reported scores and achievements are kept and printed by the
+// leaderboard and achievement views.
 // Not the plugin's code; written from the game's calls.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
@@ -38,6 +40,8 @@ namespace GooglePlayGames
 
         public static bool DebugLogEnabled;
 
+        internal static string cloudFolder;
+
         readonly PlayGamesLocalUser user;
         readonly SavedGameStore store;
         readonly List<KeyValuePair<string, long>> scores = new List<KeyValuePair<string, long>>();
@@ -46,12 +50,12 @@ namespace GooglePlayGames
         PlayGamesPlatform()
         {
             user = new PlayGamesLocalUser(this);
-            store = new SavedGameStore(user);
+            store = new SavedGameStore(user, cloudFolder);
         }
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
 
-        internal static void ResetInstance() { instance = null; DebugLogEnabled = false; }
+        internal static void ResetInstance() { instance = null; DebugLogEnabled = false; cloudFolder = null; }
 
         public static void InitializeInstance(PlayGamesClientConfiguration configuration) { Instance.ToString(); }
 
@@ -160,10 +164,18 @@ namespace GooglePlayGames.BasicApi.SavedGame
     internal sealed class SavedGameStore : ISavedGameClient
     {
         readonly ILocalUser user;
+        readonly string folder;
         readonly Dictionary<string, byte[]> data = new Dictionary<string, byte[]>();
         readonly Dictionary<string, TimeSpan> played = new Dictionary<string, TimeSpan>();
 
-        internal SavedGameStore(ILocalUser user) { this.user = user; }
+        internal SavedGameStore(ILocalUser user, string folder)
+        {
+            this.user = user;
+            this.folder = folder;
+        }
+
+        // A saved game's data file and played-time file in the cloud folder, or null without one.
+        string Stored(string filename, string ending) { return folder == null ? null : Path.Combine(folder, filename + ending); }
 
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
@@ -174,8 +186,9 @@ namespace GooglePlayGames.BasicApi.SavedGame
             }
             if (!data.ContainsKey(filename))
             {
-                data[filename] = new byte[0];
-                played[filename] = TimeSpan.Zero;
+                bool stored = File.Exists(Stored(filename, ".bin"));
+                data[filename] = stored ? File.ReadAllBytes(Stored(filename, ".bin")) : new byte[0];
+                played[filename] = stored ? TimeSpan.Parse(File.ReadAllText(Stored(filename, ".played"))) : TimeSpan.Zero;
             }
             callback(SavedGameRequestStatus.Success, new SavedGameMetadata { Filename = filename, IsOpen = true, TotalTimePlayed = played[filename] });
         }
@@ -199,6 +212,12 @@ namespace GooglePlayGames.BasicApi.SavedGame
             }
             data[metadata.Filename] = (byte[])updatedBinaryData.Clone();
             if (updateForMetadata.UpdatedPlayedTime.HasValue) played[metadata.Filename] = updateForMetadata.UpdatedPlayedTime.Value;
+            if (folder != null)
+            {
+                Directory.CreateDirectory(folder);
+                File.WriteAllBytes(Stored(metadata.Filename, ".bin"), data[metadata.Filename]);
+                File.WriteAllText(Stored(metadata.Filename, ".played"), played[metadata.Filename].ToString());
+            }
             callback(SavedGameRequestStatus.Success, new SavedGameMetadata { Filename = metadata.Filename, IsOpen = false, TotalTimePlayed = played[metadata.Filename] });
         }
     }

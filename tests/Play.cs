@@ -15,26 +15,32 @@ static class Play
 {
     public static string Folder;
 
-    public static string SaveFile { get { return Path.Combine(Folder, "ArcherDash2GameData.dat"); } }
+    /// <summary>The one save file the game keeps in the folder.</summary>
+    public static string SaveFile { get { return Directory.GetFiles(Folder, "*.dat").Single(); } }
 
-    /// <summary>A fresh engine and save folder; a save, if given, is the file an earlier session left.</summary>
-    public static void Boot(Action<ScoreData> save = null)
+    /// <summary>
+    /// A fresh engine and save folder, with the cloud's saved games in the cloud folder if given; a
+    /// save, if given, is the file an earlier session left: a first start makes it, the test writes it.
+    /// </summary>
+    public static void Boot(Action<ScoreData> save = null, string cloud = null)
     {
-        Folder = Path.Combine(Path.GetTempPath(), "archer-dash-tests", Guid.NewGuid().ToString("N"));
-        Scenes.Start(Folder);
+        Folder = NewFolder();
         if (save != null)
         {
+            Reboot();
             ScoreData data = Defaults();
             save(data);
             Write(data);
         }
-        Run(1f);
+        Reboot(cloud);
     }
 
+    public static string NewFolder() { return Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")); }
+
     /// <summary>The same save folder on a fresh engine, as when the game starts again.</summary>
-    public static void Reboot()
+    public static void Reboot(string cloud = null)
     {
-        Scenes.Start(Folder);
+        Program.Start(cloud == null ? new[] { Folder } : new[] { Folder, cloud });
         Run(1f);
     }
 

@@ -113,10 +113,15 @@ public class RuleTests
     [Fact]
     public void NarrowScreensScaleByWidth()
     {
-        Play.Folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "archer-dash-tests", System.Guid.NewGuid().ToString("N"));
-        Scenes.Start(Play.Folder);
-        EngineHost.SetScreen(1000, 750, 300f);
-        Play.Run(1.1f);
+        System.Environment.SetEnvironmentVariable("SCREEN", "1000x750");
+        try
+        {
+            Play.Boot();
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("SCREEN", null);
+        }
 
         CanvasScaler scaler = Play.Get<CanvasScaler>("Canvas");
         Assert.Equal(0f, scaler.matchWidthOrHeight);

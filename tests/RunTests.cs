@@ -55,7 +55,7 @@ public class RunTests
         Assert.Equal(0f, Time.timeScale);
         Assert.NotEqual("", Play.Get<Text>("TxtBubTxt").text);
         Play.Run(0.2f);
-        Assert.Equal("show_menu", Play.Get<Animator>("SettingsMenu").currentState);
+        Assert.Contains("anim SettingsMenu: show_menu", Play.Screen);
 
         Play.Do("click UIManager GameToPause");
         Play.Run(2.5f);
@@ -63,9 +63,16 @@ public class RunTests
         Play.Run(0.8f);
         Assert.Equal(1f, Time.timeScale);
         Assert.False(Pause.paused);
+        Assert.Contains("anim SettingsMenu: hide_menu", Play.Screen);
 
-        Play.Do("click UIManager OnApplicationPause true");
+        // The app goes to the background and comes back: still paused, the score stopped.
+        Play.Do("background");
+        Play.Do("foreground");
+        float points = Play.Points;
+        Play.Run(1f);
         Assert.True(Pause.paused);
+        Assert.Equal(points, Play.Points);
+        Assert.Contains("anim SettingsMenu: show_menu", Play.Screen);
     }
 
     [Fact]

@@ -318,11 +318,11 @@ namespace UnityEngine
             return SceneObjects().ToArray().SelectMany(g => g.components.OfType<MonoBehaviour>().ToArray());
         }
 
-        static void Send(string message, bool onlyStarted = true)
+        internal static void Send(string message, params object[] args)
         {
             foreach (MonoBehaviour m in Behaviours())
             {
-                if (m.enabled && !m.destroyed && !m.gameObject.destroyed && (m.started || !onlyStarted)) Call(m, message, new object[0]);
+                if (m.enabled && !m.destroyed && !m.gameObject.destroyed && m.started) Call(m, message, args);
             }
         }
 
@@ -417,6 +417,12 @@ namespace UnityEngine
             if (pressed && Engine.held.Add(name)) Engine.down.Add(name);
             if (!pressed && Engine.held.Remove(name)) Engine.up.Add(name);
         }
+
+        /// <summary>The app goes to the background (true) or comes back (false): OnApplicationPause to every behaviour.</summary>
+        public static void ApplicationPause(bool paused) { Engine.Send("OnApplicationPause", paused); }
+
+        /// <summary>Where the Play Games stand-in keeps its saved games as files; null keeps them in memory for the run.</summary>
+        public static void SetCloudFolder(string folder) { GooglePlayGames.PlayGamesPlatform.cloudFolder = folder; }
 
         public static void Frame() { Engine.Frame(); }
 
