@@ -102,7 +102,7 @@ public class RunTests
     }
 
     /// <summary>A game at the given boss level played until the boss is dead: its body when visible, its drone when out.</summary>
-    public static void KillBoss(int level = 1)
+    static void KillBoss(int level = 1)
     {
         Play.Until(() => GameObject.Find("BossLevel" + level + "(Clone)") != null, 1f);
         GameObject boss = GameObject.Find("BossLevel" + level + "(Clone)");
