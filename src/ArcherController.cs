@@ -323,7 +323,7 @@ public class ArcherController : MonoBehaviour
         {
             canFire = false;
         }
-        else
+        else if (!tutorial)
         {
             canFire = true;
         }
@@ -414,12 +414,12 @@ public class ArcherController : MonoBehaviour
                                 }
                             }
 
-                            if (t.phase == TouchPhase.Ended)
+                            if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
                             {
                                 if (t.fingerId == fingerNum)
                                 {
 
-                                    if (knocked)
+                                    if (knocked && t.phase == TouchPhase.Ended)
                                     {
                                         if (canFire)
                                         {
@@ -460,10 +460,10 @@ public class ArcherController : MonoBehaviour
 
                                     }
 
-                                    // Cleanup after every release, whether or not a shot went out:
-                                    // restore the circle collider, start refilling the meter, hide
-                                    // the preview and reset to normal speed. fingerNum 20 is a
-                                    // value that no finger is expected to take.
+                                    // Cleanup after every release or cancel, whether or not a shot
+                                    // went out: restore the circle collider, start refilling the
+                                    // meter, hide the preview and reset to normal speed. fingerNum
+                                    // 20 is a value that no finger is expected to take.
                                     ShowRetical.Hide();
                                     coll.enabled = true;
                                     StopCoroutine("TimeSlow");
@@ -553,7 +553,7 @@ public class ArcherController : MonoBehaviour
             bossMap.maxValue = bossScore;
             }
 
-            if (Input.GetButtonDown("Jump"))
+            if (Input.GetButtonDown("Jump") && !pauseGame.paused && !dead)
             {
                 if (canFire)
                 {
@@ -571,7 +571,7 @@ public class ArcherController : MonoBehaviour
                 }
             }
 
-            if (Input.GetButtonUp("Jump"))
+            if (Input.GetButtonUp("Jump") && !pauseGame.paused && !dead)
             {
                 if (canFire)
                 {

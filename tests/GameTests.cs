@@ -88,6 +88,13 @@ public class GameTests
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(2, Play.Archer.arrowCount);
         Assert.False(Shown("ArrowCount3"));
+        // A touch the system cancels ends the aim without a shot.
+        Play.Do("touch 576 864");
+        Play.Do("move 376 764");
+        EngineHost.Touch(376f, 764f, TouchPhase.Canceled);
+        EngineHost.Frame();
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(2, Play.Archer.arrowCount);
         Play.Do("hold Jump");
         Play.Do("let Jump");
         Assert.Equal(1, Play.Archer.arrowCount);

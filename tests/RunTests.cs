@@ -56,6 +56,11 @@ public class RunTests
         Assert.NotEqual("", Play.Get<Text>("TxtBubTxt").text);
         Play.Run(0.2f);
         Assert.Contains("anim SettingsMenu: show_menu", Play.Screen);
+        // The keyboard's jump button neither starts time nor shoots while paused.
+        Play.Do("hold Jump");
+        Play.Do("let Jump");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal(3, Play.Archer.arrowCount);
 
         Play.Do("click UIManager GameToPause");
         Play.Run(2.5f);
