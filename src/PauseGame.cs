@@ -156,6 +156,9 @@ public class PauseGame : MonoBehaviour {
 		}
 		else {
 			Time.timeScale = 1;
+			PowerUpController.warpSpeed = false;
+			HighScore1.UpdateScore ();
+			PersistentData.instance.infiniteAmmo = false;
 			Gameover.enabled = true;
 			PauseGame pausing = FindObjectOfType<PauseGame>();
 			AudioController.selection.Play ();

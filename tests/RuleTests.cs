@@ -72,11 +72,13 @@ public class RuleTests
     {
         Play.Game(save => { save.bossLvlSelect = 3; save.diaCount = 100; });
         Play.Do("click UIManager Retry");
+        float points = Play.Points;
         Play.Do("click PopUpManager Answer false");
         EngineHost.Frame();
 
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(100, Play.Saved().diaCount);
+        Assert.Equal(points, Play.Saved().highScore[0]);
         Assert.DoesNotContain("PopUp", Play.Screen);
     }
 
