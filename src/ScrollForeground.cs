@@ -31,9 +31,9 @@ public class ScrollForeground : MonoBehaviour {
 			transform.position = startPosition - Vector3.right * newPosition;
 
 		} else if (player.running == true && PowerUpController.warpSpeed==true) {
-			position += 1 * Time.deltaTime;
+			position += 4 * Time.deltaTime;
 			// Warp scrolls four times faster but still wraps at tileSize.
-			float newPosition = Mathf.Repeat (position * scrollSpeed*4, tileSize);
+			float newPosition = Mathf.Repeat (position * scrollSpeed, tileSize);
 			transform.position = startPosition - Vector3.right * newPosition;
 		}
 	}

@@ -222,8 +222,17 @@ public class ObstacleTests
         Assert.True(PowerUpController.warpSpeed);
         Play.Run(1f);
         Assert.Equal(10000f, Play.Get<Score>("Score").scorePerSec);
-        Play.Run(4f);
+        // The foreground speeds up and slows down where it is, without jumping.
+        Transform ground = GameObject.Find("Foreground").transform;
+        float x = ground.position.x, step = 0f;
+        for (int frame = 0; frame < 240; frame++)
+        {
+            EngineHost.Frame();
+            step = System.Math.Max(step, Mathf.Repeat(x - ground.position.x, 20f));
+            x = ground.position.x;
+        }
         Assert.False(PowerUpController.warpSpeed);
+        Assert.InRange(step, 0.6f, 0.7f);
 
         Play.ShootPowerUp(s => s.laserOff);
         GameObject laser = Play.Spawn(s => s.poweredLaser, 10f, 6f);
