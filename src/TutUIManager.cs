@@ -133,8 +133,8 @@ public class TutUIManager : MonoBehaviour
 
 	public IEnumerator AnimateText( string strComplete )
 	{
-        // WaitForSeconds counts scaled time, so while timeScale is 0 the typing moves forward only
-        // once GoToNextSlide sets completeText.
+        // Time is frozen while the text types, so each letter waits in real time; a tap that sets
+        // completeText shows the rest at once.
         Time.timeScale = 0;
         completeText = false;
 		int i = 0;
@@ -151,7 +151,7 @@ public class TutUIManager : MonoBehaviour
             {
                 str += strComplete[i++];
                 text1.text = str;
-                yield return new WaitForSeconds(0.01f);
+                yield return new WaitForSecondsRealtime(0.01f);
             }
 		}
         completeText = true;

@@ -92,6 +92,7 @@ public class TutorialArcherController : MonoBehaviour {
 		}
 
         sens = PersistentData.sens;
+        bowFire = AudioController.arrowFire;
 
         character = PersistentData.character;
 		anim = GetComponent<Animator>();
@@ -161,10 +162,10 @@ public class TutorialArcherController : MonoBehaviour {
 						}
 					}
 				}
-				// Only the finger that began the aim can release it; releasing without a drag
-				// fires nothing but still clears the slow motion and preview.
-				if (touch.phase == TouchPhase.Ended && touch.fingerId == fingerNum) {
-					if (knocked == true && canFire == true) {
+				// Only the finger that began the aim can release it; releasing without a drag, or a
+				// touch the system cancels, fires nothing but still clears the slow motion and preview.
+				if ((touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) && touch.fingerId == fingerNum) {
+					if (knocked == true && canFire == true && touch.phase == TouchPhase.Ended) {
 						arrow = Instantiate (projectile, new Vector3 (transform.position.x, transform.position.y , 0.0f), Quaternion.identity);
 						arrow.GetComponent<Rigidbody2D> ().velocity = new Vector2 (ap.x * 6, ap.y * 18);
 						bowFire.Play ();
@@ -177,6 +178,7 @@ public class TutorialArcherController : MonoBehaviour {
 					coll.enabled = true;
 
 					StopCoroutine ("TimeSlow");
+					StopCoroutine ("TimeUp");
 					StartCoroutine ("TimeUp");
 
                     //Clearing the arrow trail
