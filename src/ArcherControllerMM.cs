@@ -199,6 +199,7 @@ public class ArcherControllerMM : MonoBehaviour
     {
         if (canJump == true)
         {
+            jumpSound.Play();
             GameObject r = (GameObject)Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
             anim.Play("Jump1");
         }

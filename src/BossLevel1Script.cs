@@ -192,7 +192,7 @@ public class BossLevel1Script : MonoBehaviour {
 			attack = Random.Range (1, 5);
 			while (sA > 0) {
 				attacking = true;
-				StartCoroutine (BossAttack (attack));
+				StartCoroutine ("BossAttack", attack);
 				sA--;
 				if (attack != 4)
 					attack = attack + 1;

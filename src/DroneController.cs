@@ -208,6 +208,7 @@ public class DroneController : MonoBehaviour
 
             if (health == 0)
             {
+                canHit = false;
                 rend.enabled = false;
                 healthBar.enabled = false;
 				StartCoroutine (setCameraSize.Shake (0.15f, 0.15f, 1));

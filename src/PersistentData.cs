@@ -175,6 +175,7 @@ public class PersistentData : MonoBehaviour
 		data.selectArrowPosition = selectArrowPosition;
 		data.tutorial = tutorial;
 		data.totalPlayTime = totalPlayTime + new TimeSpan(0, 0, (int)Time.realtimeSinceStartup) - GooglePlayServicesSystems.timeOfLastSave;
+		totalPlayTime = data.totalPlayTime;
 		data.tablet = tablet;
 		data.bundlePurchased = bundlePurchased;
 		data.doubleDiamStart = doubleDiamStart;

@@ -22,6 +22,8 @@ public class SpriteSwapper : MonoBehaviour {
     public void InitColorSwapTex()
     {
                
+        // The texture of an earlier enable is replaced, so it is freed first.
+        Destroy(mColorSwapTex);
         // One texel per palette slot, indexed by SwapIndex value, so enum values must stay below
         // 256. Point filtering keeps neighbouring slots from blending.
         Texture2D texture = new Texture2D(256, 1, TextureFormat.RGBA32, false);
