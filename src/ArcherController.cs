@@ -251,7 +251,7 @@ public class ArcherController : MonoBehaviour
 
 		for (int i = 0; i < numOfTrajectoryPoints; i++)
 		{
-			GameObject dot = (GameObject)Instantiate (trajectoryPathPrefab);
+			GameObject dot = Instantiate (trajectoryPathPrefab);
 			dot.GetComponent<Renderer> ().enabled = false;
 			trajectoryPoints[i] = dot;
 		}
@@ -423,7 +423,7 @@ public class ArcherController : MonoBehaviour
                                     {
                                         if (canFire)
                                         {
-                                            arrow = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                                            arrow = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                                             // The same 6 and 18 multipliers are used in
                                             // setTrajectoryPoints, so the preview line matches the
                                             // real shot. Change both together.
@@ -431,13 +431,13 @@ public class ArcherController : MonoBehaviour
 
                                             if (triArrows)
                                             {
-                                                arrow2 = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                                                arrow2 = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                                                 // The side arrows fire at plus and minus 10% of the
                                                 // vertical speed. With ap.y 1.25 the three vertical
                                                 // speeds are 24.75, 22.5 and 20.25.
                                                 arrow2.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ((ap.y + .1f * ap.y) * 18f));
 
-                                                arrow3 = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                                                arrow3 = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                                                 arrow3.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ((ap.y - .1f * ap.y) * 18f));
                                             }
 
@@ -579,15 +579,15 @@ public class ArcherController : MonoBehaviour
                     {
                         if (canFire)
                         {
-                            arrow = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                            arrow = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                             arrow.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ap.y * 18f);
 
                             if (triArrows)
                             {
-                                arrow2 = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                                arrow2 = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                                 arrow2.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ((ap.y + .1f * ap.y) * 18f));
 
-                                arrow3 = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+                                arrow3 = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
                                 arrow3.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ((ap.y - .1f * ap.y) * 18f));
                             }
 
@@ -965,7 +965,7 @@ public class ArcherController : MonoBehaviour
 
         if (knocked)
         {
-            arrow = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+            arrow = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
             arrow.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ap.y * 18f);
             bowFire.Play();
         }
@@ -1004,7 +1004,7 @@ public class ArcherController : MonoBehaviour
     {
         if (knocked)
         {
-            arrow = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+            arrow = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
             arrow.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ap.y * 18f);
             bowFire.Play();
         }
@@ -1183,7 +1183,7 @@ public class ArcherController : MonoBehaviour
     {
         if (knocked)
         {
-            arrow = (GameObject)Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
+            arrow = Instantiate(projectile, new Vector3(transform.position.x, transform.position.y, 0f), Quaternion.identity);
             arrow.GetComponent<Rigidbody2D>().velocity = new Vector2(ap.x * 6f, ap.y * 18f);
             bowFire.Play();
         }

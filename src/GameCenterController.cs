@@ -16,7 +16,7 @@ public class GameCenterController : MonoBehaviour
         PlayGamesPlatform.Activate();
 
         // The configuration is built and initialised before sign-in, which is why Login runs last.
-        GooglePlayGames.BasicApi.PlayGamesClientConfiguration config = new GooglePlayGames.BasicApi.PlayGamesClientConfiguration.Builder().RequireGooglePlus().Build();
+        PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().RequireGooglePlus().Build();
 
         PlayGamesPlatform.InitializeInstance(config);
 

@@ -743,9 +743,9 @@ public class PersistentData : MonoBehaviour
 
 			ISavedGameMetadata masterCopyMetadata = GooglePlayServicesSystems.metadata;
 
-			System.TimeSpan totaldue = masterCopyMetadata.TotalTimePlayed.Add(new System.TimeSpan(0, 0, (int)Time.realtimeSinceStartup) - timeSinceLastSave);
+			TimeSpan totaldue = masterCopyMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, (int)Time.realtimeSinceStartup) - timeSinceLastSave);
 			string newsaverFile = PersistentData.instance.SaveToCloud();
-			byte[] data2 = System.Text.ASCIIEncoding.ASCII.GetBytes(newsaverFile);
+			byte[] data2 = ASCIIEncoding.ASCII.GetBytes(newsaverFile);
 			GooglePlayServicesSystems.SaveGame(masterCopyMetadata, data2, totaldue);
 		}
 	}
