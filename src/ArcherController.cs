@@ -284,10 +284,9 @@ public class ArcherController : MonoBehaviour
         {
             text.color = SpritePaletteSetter.High;
         }
-        foreach (GameObject text2 in colorTexts)
+        foreach (GameObject colorText in colorTexts)
         {
-            Text text3 = text2.GetComponent<Text>();
-            text3.color = SpritePaletteSetter.Low;
+            colorText.GetComponent<Text>().color = SpritePaletteSetter.Low;
         }
     }
 
@@ -782,10 +781,8 @@ public class ArcherController : MonoBehaviour
 
     IEnumerator SlowMoImage()
     {
-        Color tmp = new Color(1, 1, 1, 0);
         float x = 0;
 
-        tmp.a = x;
         darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, 0);
         darkS.sortingLayerName = "Greenscreen";
         darkS.enabled = true;
@@ -795,19 +792,16 @@ public class ArcherController : MonoBehaviour
             // Divided by timeScale so the fade runs in real time even while slow motion is active.
             // At 4 per second the alpha reaches 0.75 in about 0.19 real seconds.
             x += 4 * Time.deltaTime / Time.timeScale;
-            tmp.a = x;
-            darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, tmp.a);
+            darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, x);
             yield return 0;
         }
 
-        tmp.a = 0.75f;
-        darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, tmp.a);
+        darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, 0.75f);
 
     }
 
     IEnumerator NormalSpeedImage()
     {
-        Color tmp = new Color(1, 1, 1, 0);
         float x = 0.75f;
 
             while (x > 0)
@@ -815,13 +809,11 @@ public class ArcherController : MonoBehaviour
                 // The divide makes this real time too; it assumes timeScale is not zero, since a
                 // zero timeScale would give an infinite or NaN step.
                 x -= 4 * Time.deltaTime / Time.timeScale;
-                tmp.a = x;
-                darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, tmp.a);
+                darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, x);
                 yield return 0;
             }
 
-            tmp.a = 0;
-            darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, tmp.a);
+            darkS.color = new Color(darkS.color.r, darkS.color.g, darkS.color.b, 0);
 
         darkS.enabled = false;
         darkS.sortingLayerName = "Blackscreen";
@@ -1331,18 +1323,16 @@ public class ArcherController : MonoBehaviour
 
          if (currentArea == 0)
             {
-                foreach (GameObject text2 in colorTexts)
+                foreach (GameObject colorText in colorTexts)
                 {
-                    Text text3 = text2.GetComponent<Text>();
-                    text3.color = SpritePaletteSetter.Low;
+                    colorText.GetComponent<Text>().color = SpritePaletteSetter.Low;
                 }
             }
             else
             {
-                foreach (GameObject text2 in colorTexts)
+                foreach (GameObject colorText in colorTexts)
                 {
-                    Text text3 = text2.GetComponent<Text>();
-                    text3.color = SpritePaletteSetter.High;
+                    colorText.GetComponent<Text>().color = SpritePaletteSetter.High;
                 }
             }
 

@@ -200,7 +200,7 @@ public class ArcherControllerMM : MonoBehaviour
         if (canJump == true)
         {
             jumpSound.Play();
-            GameObject r = (GameObject)Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
+            Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
             anim.Play("Jump1");
         }
 
@@ -256,7 +256,7 @@ public class ArcherControllerMM : MonoBehaviour
     {
         if (coll3.gameObject.tag == "Ground")
         {
-            GameObject r = (GameObject)Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
+            Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
 
             AudioController.land.Play();
         }

@@ -186,8 +186,7 @@ public class BossLevel1Script : MonoBehaviour {
 		sA = simAttacks;
 			anim.Play ("hide");
 			hidden = true;
-			Color tmp = new Color (1f, 1f, 1f, 0f);
-			reticle.color = tmp;
+			reticle.color = new Color (1f, 1f, 1f, 0f);
 			yield return new WaitForSeconds (.5f);
 			attack = Random.Range (1, 5);
 			while (sA > 0) {
@@ -205,8 +204,7 @@ public class BossLevel1Script : MonoBehaviour {
 			}
 			anim.Play ("unhide");
 			yield return new WaitForSeconds (headShow);
-			tmp = new Color (1f, 1f, 1f, 1f);
-			reticle.color = tmp;
+			reticle.color = new Color (1f, 1f, 1f, 1f);
 		hidden = false;
 		yield return new WaitForSeconds (unhideTime / (PersistentData.instance.difficulty + 1));
 		StartCoroutine("BossCycle");
@@ -233,14 +231,14 @@ public class BossLevel1Script : MonoBehaviour {
 		if (attackNum != 2) {
 			bossCurrentAttack = true;
 			volleyCount = true;
-			StartCoroutine ("Attack" + attackNum + "");
+			StartCoroutine ("Attack" + attackNum);
 			while (volleyCount) {
 				yield return 0;
 			}
 			if (volley == 2) {
 				volleyCount = true;
 				yield return new WaitForSeconds (reloadDelay);
-				StartCoroutine ("Attack" + attackNum + "");
+				StartCoroutine ("Attack" + attackNum);
 				while (volleyCount) {
 					yield return 0;
 				}	
@@ -308,7 +306,7 @@ public class BossLevel1Script : MonoBehaviour {
 		anim.Play ("exclamation");
 		AudioController.bossAlert.Play ();
 		droneExists = true;
-		var bullet = Instantiate (rocket, new Vector2 (21, 5.5f), Quaternion.identity);
+		Instantiate (rocket, new Vector2 (21, 5.5f), Quaternion.identity);
 		AudioController.bossAttack.Play ();
 		yield return 0;
 		bossCurrentAttack = false;
@@ -324,7 +322,7 @@ public class BossLevel1Script : MonoBehaviour {
 	IEnumerator Attack4 () {
 		anim.Play ("exclamation");
 		AudioController.bossAlert.Play ();
-		var bullet = Instantiate (missiles, new Vector2 (21, 1.2f), Quaternion.identity);
+		Instantiate (missiles, new Vector2 (21, 1.2f), Quaternion.identity);
 		volleyCount = false;
 		yield return 0;
 	}

@@ -147,7 +147,7 @@ public class CreateEnemy : MonoBehaviour
         {
             // obstacle is a float but receives an int from 1 to addObs - 1, so the equality checks
             // below are exact.
-            obstacle = Random.Range(1, +addObs);
+            obstacle = Random.Range(1, addObs);
             if (obstacle == 1)
             {
                 Instantiate(obstacleJump, new Vector2(transform.position.x, 2.26f), Quaternion.identity);

@@ -102,7 +102,7 @@ public class CreateEnemyMM : MonoBehaviour
     IEnumerator CreateObstacle()
     {
         // Int Range excludes the max, so addObs 5 yields kinds 1 to 4.
-        obstacle = Random.Range(1, +addObs);
+        obstacle = Random.Range(1, addObs);
         if (obstacle == 1)
         {
             Instantiate(obstacleJump, new Vector2(transform.position.x, 2.26f), Quaternion.identity);

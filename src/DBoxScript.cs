@@ -38,7 +38,7 @@ public class DBoxScript : MonoBehaviour
     IEnumerator Explode()
     {
         // Hides the reticle sibling by making it fully transparent.
-        gameObject.transform.parent.gameObject.transform.FindChild("Retical").GetComponent<SpriteRenderer>().color = new Color(0,0,0,0);
+        transform.parent.FindChild("Retical").GetComponent<SpriteRenderer>().color = new Color(0,0,0,0);
         StartCoroutine(setCameraSize.Shake(.15f, .15f, 1));
         anim.Play("Explode");
         AudioController.explosion.Play();

@@ -72,8 +72,7 @@ public class EndGameText : MonoBehaviour {
 	IEnumerator PausedText() {
 		//Sets the text for a paused state from the paused texts.
 		phrase = pausedTexts[Random.Range(0, pausedTexts.Length)];
-		string freeText = phrase;
-		quote.text = freeText;
-		yield return freeText;
+		quote.text = phrase;
+		yield return phrase;
 	}
 }

@@ -16,12 +16,9 @@ public class ExplodeFlash : MonoBehaviour {
 	/// already be set by Start.
 	/// </summary>
 	public static IEnumerator Flash () {
-        Color lol = new Color(1.0f, 1.0f, 1.0f, 0.0f);
         // Alpha goes to 0.7 for 0.1 seconds, then back to 0, leaving white invisible.
-        lol.a = 0.7f;
-        flash.color = lol;
+        flash.color = new Color(1.0f, 1.0f, 1.0f, 0.7f);
         yield return new WaitForSeconds(0.1f);
-        lol.a = 0f;
-        flash.color = lol;
+        flash.color = new Color(1.0f, 1.0f, 1.0f, 0f);
     }
 }

@@ -160,7 +160,6 @@ public class PauseGame : MonoBehaviour {
 			HighScore1.UpdateScore ();
 			PersistentData.instance.infiniteAmmo = false;
 			Gameover.enabled = true;
-			PauseGame pausing = FindObjectOfType<PauseGame>();
 			AudioController.selection.Play ();
 			ArcherController.instance.songAlive.Stop();
 			ArcherController.instance.bossSong.Stop();
@@ -188,7 +187,6 @@ public class PauseGame : MonoBehaviour {
 	}
 
 	IEnumerator StartGame() {
-		Color tempColor = new Color (1, 1, 1, 1);
 		blScreen.color = new Color (blScreen.color.r, blScreen.color.g, blScreen.color.b, 1);
 		blScreen.sortingLayerName = "Blackscreen";
 		blScreen.enabled = true;
@@ -196,12 +194,10 @@ public class PauseGame : MonoBehaviour {
 		// Fades from black in about 0.2 s, as 5 per second takes alpha from 1 to 0.
 		while (i > 0f) {
 			i -= 5f * Time.deltaTime;
-			tempColor.a = i;
-			blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, tempColor.a);
+			blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, i);
 			yield return null;
 		}
-		tempColor.a = 0;
-		blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, tempColor.a);
+		blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, 0);
 		mnAnim.enabled = true;
 		HighScore1.addCount = true;
 		// The effect screen goes back to its normal layer, so it can be reused for other effects.
@@ -213,14 +209,13 @@ public class PauseGame : MonoBehaviour {
 
 	//Menu open states. Fades in a black screen and plays animations.
 	IEnumerator MenuEnter() {
-		Color tempColor = new Color (1, 1, 1, 0.75f);
 			paused = true;
 			txtBub.GetPauseText ();
 			// Time stops, so the waits below must use real time.
 			Time.timeScale = 0f;
 			mnAnim.Play ("mn_exit");
 			settingMenu.Play ("show_menu");
-			blScreen.color = new Color (blScreen.color.r, blScreen.color.g, blScreen.color.b, tempColor.a);
+			blScreen.color = new Color (blScreen.color.r, blScreen.color.g, blScreen.color.b, 0.75f);
 			blScreen.sortingLayerName = "Blackscreen";
 			blScreen.enabled = true;
 			// Scaled waits would never finish at timeScale 0, so real time is used.
@@ -261,12 +256,11 @@ public class PauseGame : MonoBehaviour {
 
 	//When death triggers this menu, play these animations. For the first actual card.
 	public IEnumerator OnDeathMenu() {
-		Color tempColor = new Color (1, 1, 1, 0.75f);
 		close.enabled = false;
 		mnAnim.enabled = true;
 		// These waits use scaled time, so they stall if timeScale is 0.
 		yield return new WaitForSeconds(0.2f);
-		blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, tempColor.a);
+		blScreen.color = new Color(blScreen.color.r, blScreen.color.g, blScreen.color.b, 0.75f);
 
 		blScreen.sortingLayerName = "Blackscreen";
 		blScreen.enabled = true;

@@ -744,9 +744,8 @@ public class PersistentData : MonoBehaviour
 			ISavedGameMetadata masterCopyMetadata = GooglePlayServicesSystems.metadata;
 
 			TimeSpan totaldue = masterCopyMetadata.TotalTimePlayed.Add(new TimeSpan(0, 0, (int)Time.realtimeSinceStartup) - timeSinceLastSave);
-			string newsaverFile = PersistentData.instance.SaveToCloud();
-			byte[] data2 = ASCIIEncoding.ASCII.GetBytes(newsaverFile);
-			GooglePlayServicesSystems.SaveGame(masterCopyMetadata, data2, totaldue);
+			byte[] savedData = ASCIIEncoding.ASCII.GetBytes(PersistentData.instance.SaveToCloud());
+			GooglePlayServicesSystems.SaveGame(masterCopyMetadata, savedData, totaldue);
 		}
 	}
 
@@ -777,11 +776,8 @@ public class PersistentData : MonoBehaviour
 				leaderboardID = "LEADERBOARD_ID_DIFFICULTY_4";
 			}
 
-			//Varable used to report the score
-			long newScore = (long)newHighScore;
-
 			//Reports the score to the leaderboard
-			Social.ReportScore(newScore, leaderboardID, (bool success) =>
+			Social.ReportScore((long)newHighScore, leaderboardID, (bool success) =>
 			{
 				if (success)
 				{

@@ -460,7 +460,7 @@ public class TutorialArcherController : MonoBehaviour {
 		if (canJump == true && jumpCount < 1) {
 			if (grounded == true && canJump == true) {
 				AudioController.jump.Play ();
-				GameObject r = (GameObject)Instantiate (dustCloud, new Vector2 (dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
+				Instantiate (dustCloud, new Vector2 (dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
 				anim.Play ("Jump1");
 			}
 
