@@ -252,9 +252,9 @@ public class ArcherControllerMM : MonoBehaviour
         }
     }
 
-    void OnCollisionEnter2D(Collision2D coll3)
+    void OnCollisionEnter2D(Collision2D collision)
     {
-        if (coll3.gameObject.tag == "Ground")
+        if (collision.gameObject.tag == "Ground")
         {
             Instantiate(dustCloud, new Vector2(dCloudSpawn.transform.position.x, 1.9f), Quaternion.identity);
 

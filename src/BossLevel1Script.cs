@@ -39,12 +39,12 @@ public class BossLevel1Script : MonoBehaviour {
 	bool bossAltAttack;
 	bool bossCurrentAttack;
 	bool attacking;
-	bool volleyCount;
+	bool volleyRunning;
 	int bossPoints;
 	int bossNum;
 	public int simAttacks;
 	int attack;
-	int sA;
+	int attacksLeft;
 	AudioSource explode;
 	AudioSource fire;
 	AudioSource hurt;
@@ -183,16 +183,16 @@ public class BossLevel1Script : MonoBehaviour {
 		healthBar.sprite = bar3;
 	}
 	IEnumerator BossCycle () {
-		sA = simAttacks;
+		attacksLeft = simAttacks;
 			anim.Play ("hide");
 			hidden = true;
 			reticle.color = new Color (1f, 1f, 1f, 0f);
 			yield return new WaitForSeconds (.5f);
 			attack = Random.Range (1, 5);
-			while (sA > 0) {
+			while (attacksLeft > 0) {
 				attacking = true;
 				StartCoroutine ("BossAttack", attack);
-				sA--;
+				attacksLeft--;
 				if (attack != 4)
 					attack = attack + 1;
 				else
@@ -230,16 +230,16 @@ public class BossLevel1Script : MonoBehaviour {
 		}
 		if (attackNum != 2) {
 			bossCurrentAttack = true;
-			volleyCount = true;
+			volleyRunning = true;
 			StartCoroutine ("Attack" + attackNum);
-			while (volleyCount) {
+			while (volleyRunning) {
 				yield return 0;
 			}
 			if (volley == 2) {
-				volleyCount = true;
+				volleyRunning = true;
 				yield return new WaitForSeconds (reloadDelay);
 				StartCoroutine ("Attack" + attackNum);
-				while (volleyCount) {
+				while (volleyRunning) {
 					yield return 0;
 				}	
 			}
@@ -255,7 +255,7 @@ public class BossLevel1Script : MonoBehaviour {
 		while (bossAltAttack) {
 			yield return 0;
 		}
-		if (sA > 0) {
+		if (attacksLeft > 0) {
 			yield break;
 		}
 		while (droneExists) {
@@ -299,7 +299,7 @@ public class BossLevel1Script : MonoBehaviour {
 				anim.Play ("hide_idle");
 				yield return new WaitForSeconds (.25f);
 			}
-			volleyCount = false;
+			volleyRunning = false;
 		}
 	}
 	IEnumerator Attack2 () {
@@ -316,14 +316,14 @@ public class BossLevel1Script : MonoBehaviour {
 		AudioController.bossAttack.Play ();
 		var bullet = Instantiate (barrel, new Vector2 (21, Random.Range(4, 5.5f)), Quaternion.identity);
 		bullet.GetComponent<Rigidbody2D> ().velocity = new Vector2 (-8, 0);
-		volleyCount = false;
+		volleyRunning = false;
 		yield return 0;
 	}
 	IEnumerator Attack4 () {
 		anim.Play ("exclamation");
 		AudioController.bossAlert.Play ();
 		Instantiate (missiles, new Vector2 (21, 1.2f), Quaternion.identity);
-		volleyCount = false;
+		volleyRunning = false;
 		yield return 0;
 	}
 	IEnumerator BossAttack5() {
@@ -354,7 +354,7 @@ public class BossLevel1Script : MonoBehaviour {
 		anim.Play ("hide_idle");
 		transform.position = assignedPosition;
 		yield return new WaitForSeconds (.5f);
-		volleyCount = false;
+		volleyRunning = false;
 		bossAltAttack = false;
 	}
 	IEnumerator Fire() {

@@ -21,7 +21,7 @@ public class CreateArrowAtImpact : MonoBehaviour {
     public int currentBonus;
     private ArcherController player;
     public int rotType;
-    private float i;
+    private float spin;
     private int multiplier;
     private int addPoints;
 
@@ -56,8 +56,8 @@ public class CreateArrowAtImpact : MonoBehaviour {
         }
         else if (rotType == 1 || rotType == 3 || rotType == 4) {
             // These rotation types spin at a constant 10 rad/s instead of following the velocity.
-            i -= 10 * Time.deltaTime;
-            rotation = i;
+            spin -= 10 * Time.deltaTime;
+            rotation = spin;
         }
 
         newArrow.transform.localEulerAngles = new Vector3(0, 0, rotation * 180 / 3.14f);

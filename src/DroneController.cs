@@ -217,9 +217,8 @@ public class DroneController : MonoBehaviour
                 // The boss is told the drone is gone 0.33 s before the object itself is removed.
                 boss.droneExists = false;
                 
-                // Calls this class's Destroy coroutine, not Object.Destroy, to give the explosion
-                // 0.33 s first.
-                StartCoroutine(Destroy());
+                // The drone is removed 0.33 s later, giving the explosion time first.
+                StartCoroutine(DelayedDestroy());
             }
 
             else
@@ -231,8 +230,8 @@ public class DroneController : MonoBehaviour
         }
     }
 
-    //Destroy
-    private IEnumerator Destroy()
+    //Destroy after a short delay
+    private IEnumerator DelayedDestroy()
     {
         yield return new WaitForSeconds(0.33f);
         Destroy(gameObject);

@@ -68,14 +68,14 @@ public class HighScore1 : MonoBehaviour {
 
 		if (getScore.points > 1000000 && Social.localUser.authenticated) {
 
-			string achieve1 = string.Empty;
+			string achieve = string.Empty;
 			if (Application.platform == RuntimePlatform.Android) {
-				achieve1 = "GOOGLE_PLAY_ACHIEVEMENT_ID_2"; // Google Play
+				achieve = "GOOGLE_PLAY_ACHIEVEMENT_ID_2"; // Google Play
 			} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-				achieve1 = "marigold"; // Game Center
+				achieve = "marigold"; // Game Center
 			}
 
-			Social.ReportProgress (achieve1, 100.0, (bool success) => {
+			Social.ReportProgress (achieve, 100.0, (bool success) => {
 				if (success) {
 					Debug.Log ("Success");
 				} else {
@@ -86,14 +86,14 @@ public class HighScore1 : MonoBehaviour {
 
 		if (getScore.points > 5000000 && Social.localUser.authenticated) {
 
-			string achieve2 = string.Empty;
+			string achieve = string.Empty;
 			if (Application.platform == RuntimePlatform.Android) {
-				achieve2 = "GOOGLE_PLAY_ACHIEVEMENT_ID_3"; // Google Play
+				achieve = "GOOGLE_PLAY_ACHIEVEMENT_ID_3"; // Google Play
 			} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
-				achieve2 = "how_much"; // Game Center
+				achieve = "how_much"; // Game Center
 			}
 
-			Social.ReportProgress (achieve2, 100.0, (bool success) => {
+			Social.ReportProgress (achieve, 100.0, (bool success) => {
 				if (success) {
 					Debug.Log ("Success");
 				} else {

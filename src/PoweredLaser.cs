@@ -4,7 +4,7 @@ public class PoweredLaser : MonoBehaviour {
 	Transform beam;
 	Transform chassis;
 	SpriteRenderer reticle;
-	Color tmp;
+	Color transparent;
 	Animator anim;
 	bool hit;
 	// Use this for initialization
@@ -13,7 +13,7 @@ public class PoweredLaser : MonoBehaviour {
 		beam = gameObject.transform.FindChild ("Beam");
 		reticle = gameObject.transform.FindChild ("Reticle").GetComponent<SpriteRenderer> ();
 		chassis = gameObject.transform.parent;
-		tmp.a = 0;
+		transparent.a = 0;
 	}
 
 	// Update is called once per frame
@@ -32,7 +32,7 @@ public class PoweredLaser : MonoBehaviour {
 			hit = true;
 			StartCoroutine (setCameraSize.Shake (.15f, .15f, 1));
 			GetComponent<Collider2D> ().enabled = false;
-			reticle.color = tmp;
+			reticle.color = transparent;
 			beam.GetComponent<SpriteRenderer> ().enabled = false;
 			beam.GetComponent<Animator> ().enabled = false;
 			anim.Play ("Explode");
