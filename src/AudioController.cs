@@ -50,17 +50,17 @@ public class AudioController : MonoBehaviour
 		origSource = GameObject.Find ("GameData").GetComponents<AudioSource> ();
 		// GameData must carry at least 26 AudioSource components, in inspector order: the first 6
 		// are music and the next 20 are effects.
-		for (int i = 0;i<6;i++) 
+		for (int i = 0;i<music.Length;i++) 
 		{
 			music [i] = origSource [i];
 		}
 
 		//audio
-		for (int i = 0;i<20;i++) 
+		for (int i = 0;i<gameAudio.Length;i++) 
 		{
 			// The offset of 6 skips the music sources, so gameAudio[0] is component 6 and
 			// gameAudio[19] is component 25.
-			gameAudio [i] = origSource [i + 6];
+			gameAudio [i] = origSource [i + music.Length];
 		}
 	
 		song1 = music [0];

@@ -264,7 +264,7 @@ public class PersistentData : MonoBehaviour
 		}
 		else
 		{
-			for(int j = 0; j < 5; j++)
+			for(int j = 0; j < data.bossLvlReached.Length; j++)
 			{
 				data.bossLvlReached[j] = 0;
 			}
@@ -280,7 +280,7 @@ public class PersistentData : MonoBehaviour
 		}
 		else
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < data.highScore.Length; j++)
 			{
 				data.highScore[j] = 0;
 			}
@@ -544,16 +544,16 @@ public class PersistentData : MonoBehaviour
 			BinaryFormatter newBf = new BinaryFormatter();
 			FileStream newFile = new FileStream(path, FileMode.Create, FileAccess.Write);
 			data = new ScoreData();
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < data.highScore.Length; i++)
 			{
 				data.highScore[i] = 0f;
 			}
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < data.bossLvlReached.Length; i++)
 			{
 				data.bossLvlReached[i] = 0;
 			}
 			data.unlockedCharacters[0] = true;
-			for (int i = 1; i < 15; i++)
+			for (int i = 1; i < data.unlockedCharacters.Length; i++)
 			{
 				data.unlockedCharacters[i] = false;
 			}
@@ -634,16 +634,16 @@ public class PersistentData : MonoBehaviour
 			BinaryFormatter newBf = new BinaryFormatter();
 			FileStream newFile = new FileStream(path, FileMode.Create, FileAccess.Write);
 			data = new ScoreData();
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < data.highScore.Length; i++)
 			{
 				data.highScore[i] = 0f;
 			}
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < data.bossLvlReached.Length; i++)
 			{
 				data.bossLvlReached[i] = 0;
 			}
 			data.unlockedCharacters[0] = true;
-			for (int i = 1; i < 15; i++)
+			for (int i = 1; i < data.unlockedCharacters.Length; i++)
 			{
 				data.unlockedCharacters[i] = false;
 			}
