@@ -155,19 +155,8 @@ public class PauseGame : MonoBehaviour {
 			Time.timeScale = 1;
 		}
 		else {
-			Time.timeScale = 1;
-			PowerUpController.warpSpeed = false;
-			HighScore1.UpdateScore ();
-			PersistentData.instance.infiniteAmmo = false;
 			Gameover.enabled = true;
-			AudioController.selection.Play ();
-			ArcherController.instance.songAlive.Stop();
-			ArcherController.instance.bossSong.Stop();
-			AudioController.song5.Stop();
-			menuBanner.enabled = true;
-			PersistentData.instance.diaCount = pJarCount;
-			PersistentData.instance.SaveGameData (difficulty);
-			LoadingScreenManager.LoadScene (1);
+			MainMenu ();
 		}
 	}
 
