@@ -172,7 +172,8 @@ public static class Scenes
     static void Boot()
     {
         GameObject data = Obj("GameData");
-        Add<PersistentData>(data);
+        // Unity's serializer gives the inspector's ScoreData field an instance; the cloud load writes into it.
+        Add<PersistentData>(data).data = new ScoreData();
         // Sign-in and the cloud answer first, so the sound settings below read the loaded data.
         Add<GameCenterController>(data);
         Add<GooglePlayServicesSystems>(data);
